@@ -1,0 +1,44 @@
+using Microsoft.Maui.Controls;
+using System;
+using static System.Net.WebRequestMethods;
+
+namespace trainTracker
+{
+    public partial class App : Application
+    {
+        /// <summary>
+        /// The change service is assigned before the shell is built, so pages created by AppShell
+        /// can already read MyGlobals.ChangeApiService.
+        /// </summary>
+        public App()
+        {
+            // Point to our static service class
+            MyGlobals.ChangeApiService = new DbTrainChange(
+            );
+
+
+            InitializeComponent();
+
+            MainPage = new AppShell();
+        }
+
+        protected override void OnStart()
+        {
+            // Reset on every cold start so a Reload flag saved in an earlier run does not carry
+            // over.
+            Preferences.Set("Reload", false);
+        }
+        protected override void OnSleep()
+        {
+            
+        }
+
+        protected override void OnResume()
+        {
+        }
+
+        protected override async void OnAppLinkRequestReceived(Uri uri)
+        {
+        }
+    }
+}

@@ -1,0 +1,249 @@
+using CommunityToolkit.Maui.Core.Extensions;
+using CommunityToolkit.Maui.Extensions;
+using CommunityToolkit.Maui.Views;
+using Microsoft.Maui.Controls.Shapes;
+
+using swissstructures;
+
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Timers;
+using System.Xml.XPath;
+using Newtonsoft.Json;
+using RestEase;
+using System.Web;
+using Microsoft.Maui.Controls.Hosting;
+using Microsoft.Maui.Controls.PlatformConfiguration;
+
+namespace traintracker;
+
+public partial class MainPage : ContentPage
+{
+/// <summary>
+/// Loads the station board twice, first departures and then arrivals, and binds each list to its
+/// view. Returns false when a request or the parsing fails, and true otherwise.
+/// </summary>
+private async Task<bool> getStationScheduleSwiss()
+    {
+        await Task.Delay(100);
+        depinfo = new List<departures>();
+        arrinfo = new List<arrivals>();
+        string schdate = dtFromDate.Date.Year.ToString("0000") + "-" + dtFromDate.Date.Month.ToString("00") + "-" + dtFromDate.Date.Day.ToString("00");
+        HtmlRemoval hr = new HtmlRemoval();
+        string qstr = string.Empty;
+        string toCode = string.Empty;
+        string cqstr = string.Empty;
+        string opstr = string.Empty;
+        string[] products = { "ice_tgv_rj", "ec_ic", "ir", "re_d", "S/SN/R", "ARZ/EXT" };
+        startTime = new time();
+
+        // A slider value of zero or below means midnight. Otherwise the slider gives the hour, and
+        // the minutes are always "00".
+        if (radSlider.Value <= 0)
+        {
+            startTime.hh = "00";
+            startTime.mm = "00";
+        }
+        else
+        {
+            startTime.hh = radSlider.Value.ToString("00");
+            startTime.mm = "00";
+        }
+
+        int displayHour = Convert.ToInt32(startTime.hh);
+        int displayMin = Convert.ToInt32(startTime.mm);
+        DateTime tmpDateC = Convert.ToDateTime(ig.getCountryTime("Switzerland"));
+        DateTime tmpDate = new DateTime(DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day, displayHour, displayMin, 0);
+        tmpDateC = tmpDateC.CompareTo(tmpDate) > 0 ? tmpDateC : tmpDate;
+        tmpDateC = Convert.ToDateTime(ig.getCountryTime("Switzerland"));
+        // The start time put into schdate comes from the current Swiss time returned by
+        // ig.getCountryTime, as "HH" and "mm".
+        startTime.hh = tmpDateC.Hour.ToString("00");
+        startTime.mm = tmpDateC.Minute.ToString("00");
+        // schdate ends up as "yyyy-MM-dd HH:mm".
+        schdate += " " + startTime.hh + ":" + startTime.mm;
+        int idx;
+        if (String.IsNullOrEmpty(fromStn))
+        {
+            cqstr = (string.IsNullOrEmpty(fromStn)) ? string.Empty : fromStn;
+        }
+        else
+        {
+            // The part before the last hyphen is used as the station query, so "X-Y" sends "X". If
+            // there is no hyphen, idx is -1, Substring throws, and the general catch returns
+            // false.
+            idx = fromStn.LastIndexOf("-");
+            cqstr = fromStn.Substring(0, idx);
+        }
+        qstr = string.Empty;
+        opstr = string.Empty;
+        toCode = string.Empty;
+        swissstructures.DepArrRootObject tInformationResult = new swissstructures.DepArrRootObject();
+        string url = "http://transport.opendata.ch/v1/stationboard?station=";
+        try
+        {
+            // The request asks for 60 entries even though at most 26 are listed, because entries
+            // without a platform or departure are skipped.
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url + cqstr + "&limit=60&lang=en&arrdep=dep");
+            request.Method = "GET";
+            request.CookieContainer = _germancookies;
+            HttpWebResponse resp = (HttpWebResponse)request.GetResponse();
+            using (var reader = new StreamReader(resp.GetResponseStream()))
+            {
+                var sVal = reader.ReadToEnd();
+                // Dates are read as DateTimeOffset, so the offset sent by the service is kept.
+                var settings = new JsonSerializerSettings
+                {
+                    DateFormatHandling = DateFormatHandling.IsoDateFormat,
+                    DateTimeZoneHandling = DateTimeZoneHandling.Local,
+                    DateParseHandling = DateParseHandling.DateTimeOffset
+                };
+                tInformationResult = JsonConvert.DeserializeObject<swissstructures.DepArrRootObject>(sVal, settings);
+
+            }
+
+            depinfo = new List<departures>();
+            var rVal = (tInformationResult != null && tInformationResult.stationboard != null) ? new List<swissstructures.Stationboard>(tInformationResult.stationboard) : null;
+            int cntr = 0;
+            if (rVal != null)
+            {
+                for (int i = 0; i < rVal.Count; i++)
+                {
+                    departures deps = new departures();
+                    // A departure is listed only if it has a scheduled departure and a non-empty
+                    // platform.
+                    if (rVal[i] != null && rVal[i].stop?.departure != null)
+                    {
+                        if (!string.IsNullOrEmpty(rVal[i]?.stop?.platform))
+                        {
+                            deps.desStation = rVal[i].to;
+                            deps.depPlatform = rVal[i]?.stop?.platform;
+                            deps.trainNumber = rVal[i].name;
+
+                            // The "as DateTime?" cast gives null when the prognosis value is not a
+                            // DateTime, and in that case the layover stays unset.
+                            var arrivalTime = rVal[i].stop?.prognosis?.arrival as DateTime?;
+                            var departureTime = rVal[i].stop?.prognosis?.departure;
+                            if (arrivalTime != null && departureTime != null)
+                            {
+                                TimeSpan difference = departureTime.Value.Subtract((DateTime)arrivalTime);
+                                // Only the hours and minutes are kept. For example, a prognosis
+                                // arrival of 10:02 and departure of 10:05 give "00:03". Whole days
+                                // are dropped.
+                                deps.layover = difference.Hours.ToString("00") + ":" + difference.Minutes.ToString("00");
+                            }
+                            var deptime = rVal[i]?.stop?.departure ?? Convert.ToDateTime(currentTime);
+                            // Times are shown in Central European time whatever the device's own
+                            // zone is.
+                            deptime = TimeZoneInfo.ConvertTime(deptime, TimeZoneInfo.FindSystemTimeZoneById("Central Europe Standard Time"));
+                            deps.depTime = deptime.Hour.ToString("00") + ":" + deptime.Minute.ToString("00");
+
+                            depinfo.Add(deps);
+                            cntr++;
+                            // The loop stops after the 26th departure has been added.
+                            if (cntr > 25)
+                                break;
+
+                        }
+                    }
+                }
+            }
+            // Setting the source to null first makes the view rebind even when the same list type
+            // is assigned again.
+            lvTrainViewDepart.ItemsSource = null;
+            lvTrainViewDepart.ItemsSource = depinfo;
+
+
+            url = "http://transport.opendata.ch/v1/stationboard?station=";
+            request = (HttpWebRequest)WebRequest.Create(url + cqstr + "&limit=60&lang=en&arrdep=arr");
+            request.Method = "GET";
+            request.CookieContainer = _germancookies;
+            resp = (HttpWebResponse)request.GetResponse();
+            tInformationResult = new swissstructures.DepArrRootObject();
+            using (var reader = new StreamReader(resp.GetResponseStream()))
+            {
+                var sVal = reader.ReadToEnd();
+                var settings = new JsonSerializerSettings
+                {
+                    DateFormatHandling = DateFormatHandling.IsoDateFormat,
+                    DateTimeZoneHandling = DateTimeZoneHandling.Local,
+                    DateParseHandling = DateParseHandling.DateTimeOffset
+                };
+                tInformationResult = JsonConvert.DeserializeObject<swissstructures.DepArrRootObject>(sVal, settings);
+            };
+
+            rVal = (tInformationResult != null && tInformationResult.stationboard != null) ? new List<swissstructures.Stationboard>(tInformationResult.stationboard) : null;
+            if (rVal != null)
+            {
+                for (int i = 0; i < rVal.Count; i++)
+                {
+
+                    // The arrival board is also filtered on stop.departure, and its value is shown
+                    // as the arrival time.
+                    if (rVal[i]?.stop?.departure == null)
+                        continue;
+                    if (!string.IsNullOrEmpty(rVal[i]?.stop?.platform))
+                    {
+                        arrivals arrs = new arrivals();
+
+                        arrs.desStation = rVal[i].to;
+                        arrs.originStation = (rVal[i]?.stop?.location?.name == null) ? String.Empty : (string)rVal[i]?.stop?.location?.name;
+                        arrs.arrivalPlatform = rVal[i]?.stop?.platform;
+                        if (rVal[i]?.stop?.departure != null)
+                        {
+                            var deptime = rVal[i]?.stop?.departure ?? Convert.ToDateTime(currentTime);
+                            deptime = TimeZoneInfo.ConvertTime(deptime, TimeZoneInfo.FindSystemTimeZoneById("Central Europe Standard Time"));
+                            arrs.arrivalTime = deptime.Hour.ToString("00") + ":" + deptime.Minute.ToString("00");
+                        }
+                        else
+                        {
+                            var deptime = (DateTime?)(rVal[i]?.stop?.departure != null ? Convert.ToDateTime(rVal[i]?.stop?.departure) : null);
+                            arrs.arrivalTime = (deptime != null) ? deptime.Value.Hour.ToString("00") + ":" + deptime.Value.Minute.ToString("00") : string.Empty;
+                        }
+                        var arrivalTime = rVal[i].stop?.prognosis?.arrival as DateTime?;
+                        var departureTime = rVal[i].stop?.prognosis?.departure as DateTime?;
+                        if (arrivalTime != null && departureTime != null)
+                        {
+                            TimeSpan difference = departureTime.Value.Subtract((DateTime)arrivalTime);
+                            arrs.layover = difference.Hours.ToString("00") + ":" + difference.Minutes.ToString("00");
+                        }
+                        arrs.trainNumber = rVal[i]?.name;
+                        arrinfo.Add(arrs);
+                        // This stop uses the loop index i, not a count of added rows, so skipped
+                        // entries mean fewer than 26 arrivals can be listed.
+                        if (i > 25)
+                            break;
+
+                    }
+                }
+            }
+
+            lvTrainViewArrive.ItemsSource = null;
+            lvTrainViewArrive.ItemsSource = arrinfo;
+            resp.Close();
+            resp.Dispose();
+        }
+        catch (WebException e)
+        {
+            // Only protocol errors return false here. Other web errors leave the catch, still show
+            // the day thought and return true.
+            if (e.Status == WebExceptionStatus.ProtocolError)
+            {
+                var errorResponse = e.Response as HttpWebResponse;
+                var status = errorResponse?.StatusCode;
+                return false;
+
+            }
+        }
+        catch (Exception e)
+        {
+            var err = e.Message;
+            return false;
+        }
+        displayDayThought();
+        return true;
+
+    }
+}
