@@ -2,13 +2,13 @@ using Microsoft.Maui.Controls;
 using System;
 using static System.Net.WebRequestMethods;
 
-namespace trainTracker
+namespace traintracker
 {
     public partial class App : Application
     {
         /// <summary>
-        /// The change service is assigned before the shell is built, so pages created by AppShell
-        /// can already read MyGlobals.ChangeApiService.
+        /// The change service is assigned before CreateWindow builds the shell, so pages created by
+        /// AppShell can already read MyGlobals.ChangeApiService.
         /// </summary>
         public App()
         {
@@ -18,8 +18,6 @@ namespace trainTracker
 
 
             InitializeComponent();
-
-            MainPage = new AppShell();
         }
 
         protected override void OnStart()

@@ -5,11 +5,6 @@ namespace traintracker;
 
 public partial class App : Application
 {
-    public App()
-    {
-        InitializeComponent();
-    }
-
     /// <summary>
     /// Each window opens the shell, whose only page is MainPage.
     /// </summary>

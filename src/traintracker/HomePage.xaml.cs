@@ -7,9 +7,4 @@ namespace traintracker;
 [XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class MainPage : ContentPage
 {
-    public MainPage()
-    {
-        // Builds the XAML list, whose stations binding needs a BindingContext.
-        InitializeComponent();
-    }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 
-namespace trainTracker;
+namespace traintracker;
 /// <summary>
 /// Holds a fixed station list for the Luxembourg home screen, built once in the constructor;
 /// nothing here loads or refreshes it.

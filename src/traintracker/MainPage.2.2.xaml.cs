@@ -1,14 +1,14 @@
 using Microsoft.Maui.Controls.Xaml;
-using trainTracker.Models;
+using traintracker.Models;
 
 
-namespace trainTracker;
+namespace traintracker;
 
-[XamlFilePath("MainPage.xaml")]
 public partial class MainPage : ContentPage
 {
 	public MainPage()
 	{
+		// Builds the XAML list, whose stations binding needs a BindingContext.
 		InitializeComponent();
 		// Set after InitializeComponent; getter-only, so the constructor is the only place to
 		// assign it.

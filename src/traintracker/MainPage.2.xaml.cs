@@ -199,7 +199,7 @@ public partial class MainPage : ContentPage
         {
             // The board call uses fromStationCode, the code read from the stations table, not the
             // typed or selected name.
-            string res = await SendDarwinSoapRequestAsync(createDepEnvelope(fromStationCode, "from"));
+            string res = await SendDarwinSoapRequestAsync(createDepEnvelope(fromStationCode, "from"), _configuration?["Darwin:url"]);
 
             var xml = XDocument.Parse(res);
 
@@ -283,7 +283,7 @@ public partial class MainPage : ContentPage
 
         try
         {
-            string res = await SendDarwinSoapRequestAsync(createArrEnvelope(fromStationCode, "to"));
+            string res = await SendDarwinSoapRequestAsync(createArrEnvelope(fromStationCode, "to"), _configuration?["Darwin:url"]);
 
             var xml = XDocument.Parse(res);
 
@@ -416,16 +416,16 @@ public partial class MainPage : ContentPage
     }
 
     /// <summary>
-    /// Posts a request envelope and returns the raw response text; line breaks are removed from the
-    /// envelope before sending.
+    /// Posts a request envelope to the service at baseUrl and returns the raw response text; line
+    /// breaks are removed from the envelope before sending.
     /// </summary>
-    public static async Task<string> SendDarwinSoapRequestAsync(string soapEnvelope)
+    public static async Task<string> SendDarwinSoapRequestAsync(string soapEnvelope, string baseUrl = null)
     {
         using var httpClient = new HttpClient();
         httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
         var content = new StringContent(soapEnvelope.Replace(Environment.NewLine, ""), System.Text.Encoding.UTF8, "text/xml");
 
-        var response = await httpClient.PostAsync("https://lite.realtime.nationalrail.co.uk/OpenLDBWS/ldb12.asmx", content).ConfigureAwait(false);
+        var response = await httpClient.PostAsync((baseUrl ?? "https://lite.realtime.nationalrail.co.uk") + "/OpenLDBWS/ldb12.asmx", content).ConfigureAwait(false);
 
         // Only these five statuses throw; any other status, including other error codes, returns
         // the body and leaves the caller to parse it.
@@ -924,40 +924,5 @@ public partial class MainPage : ContentPage
         {
             string error = e.Message;
         }
-    }
-
-    public class departures
-    {
-        public string origin { get; set; }
-        public string depTime { get; set; }
-        public string desTime { get; set; }
-        public string trainNumber { get; set; }
-        public string layover { get; set; }
-        public string depPlatform { get; set; }
-        public string remarks { get; set; }
-        public string journeyDetails { get; set; }
-        public string desStation { get; set; }
-
-    }
-    public class arrivals
-    {
-        public string arrivalPlatform { get; set; }
-        public string trainNumber { get; set; }
-        public string arrivalTime { get; set; }
-        public string depTime { get; set; }
-        public string originStation { get; set; }
-        public string desStation { get; set; }
-        public string remarks { get; set; }
-        public string journeyDetails { get; set; }
-
-    }
-
-    public class StationNames : INotifyPropertyChanged
-    {
-        public string Names { get; set; }
-        public string Names1 { get; set; }
-
-        public string Code { get; set; }
-        public event PropertyChangedEventHandler? PropertyChanged;
     }
 }

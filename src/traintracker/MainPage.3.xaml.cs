@@ -5,13 +5,13 @@ using Microsoft.Data.SqlClient;
 using HtmlAgilityPack;
 
 using CommunityToolkit.Maui.Alerts;
-using sncfstructures;
+using static traintracker.sncfstructures;
 using Microsoft.Maui;
 using CommunityToolkit.Maui.Core;
-using CommunityToolkit.Maui.Core.Extensions;
 using CommunityToolkit.Mvvm.Input;
 using System.Net.Http.Headers;
 using System.Collections;
+using System.ComponentModel;
 
 
 using System.Data.Common;
@@ -31,6 +31,7 @@ public partial class MainPage : ContentPage
 {
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public IAsyncRelayCommand displaySchedulesCommand => _displaySchedulesCommand ??= new AsyncRelayCommand(displaySchedules);
+    private IAsyncRelayCommand _displaySchedulesCommand;
 
     public static IList<BahnStruct> bahnBase = new List<BahnStruct>();
 
@@ -71,8 +72,13 @@ public partial class MainPage : ContentPage
         public string? name { get; set; }
     }
     [Serializable]
-    public class StationNames
+    public class StationNames : INotifyPropertyChanged
     {
         public string? stationName { get; set; }
+        public string Names { get; set; }
+        public string Names1 { get; set; }
+
+        public string Code { get; set; }
+        public event PropertyChangedEventHandler? PropertyChanged;
     }
 }

@@ -2,19 +2,22 @@ using traintracker.Models;
 using traintracker.Services;
 using Microsoft.Extensions.Configuration;
 using Newtonsoft.Json.Linq;
+#if ANDROID
 using AndroidX.AppCompat.Widget;
 using Android.Net;
 using Android.Media.Session;
 using BuildConfig = Android.Content.Res.Resources.Theme;
 using Android.Text;
+#endif
 using Microsoft.Maui.ApplicationModel;
 using System.ComponentModel.Design;
 using Microsoft.Maui.Platform;
+#if ANDROID
 using Google.Android.Material.AppBar;
 using Android.Provider;
 using static Android.Icu.Text.CaseMap;
+#endif
 using Microsoft.Maui;
-using static traintracker.Models.ApiService;
 using System.Data.Common;
 using System.Text.Json;
 using Microsoft.Maui.Graphics.Text;
@@ -61,12 +64,12 @@ namespace traintracker
 
         IConfiguration config;
         APIClient aPIClient;
-        readonly string prop_kuzzel;
-        readonly string? kuzzel_url;
-        readonly string? sncf_url;
-        readonly Dictionary<string, (string startFolder, string endFolder, string? nextStationName)> stationFolderMap;
-        readonly string? defaultStartFolderImage;
-        readonly string? defaultEndFolderImage;
+        string prop_kuzzel;
+        string? kuzzel_url;
+        string? sncf_url;
+        Dictionary<string, (string startFolder, string endFolder, string? nextStationName)> stationFolderMap;
+        string? defaultStartFolderImage;
+        string? defaultEndFolderImage;
         private int _appLaunches;
         FirebaseHelper firebaseHelper = new FirebaseHelper();
         private ImageSource? endFolderImage;
@@ -74,10 +77,12 @@ namespace traintracker
         private ImageSource? nextStationImage;
         string townName;
 
-        public MainPage(IConfiguration config, string townName)
+        /// <summary>
+        /// The constructor's part for the settings, the API client, the geocoded region and the
+        /// launch count.
+        /// </summary>
+        private void setUpServices(IConfiguration config, string townName)
         {
-            InitializeComponent();
-
             this.config = config;
 
             aPIClient = new APIClient(config);
@@ -143,7 +148,7 @@ namespace traintracker
             {
                 // A null town name is sent as an empty address; escaping keeps commas and spaces
                 // in the address from breaking the query string.
-                string url = "https://maps.googleapis.com/maps/api/geocode/json?address=" + Uri.EscapeDataString(townName ?? string.Empty) + "&key=YOUR_GOOGLE_MAPS_API_KEY";
+                string url = (config["Google:url"] ?? "https://maps.googleapis.com") + "/maps/api/geocode/json?address=" + Uri.EscapeDataString(townName ?? string.Empty) + "&key=YOUR_GOOGLE_MAPS_API_KEY";
 
                 var webRequest = System.Net.WebRequest.Create(url);
 

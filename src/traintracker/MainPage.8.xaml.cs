@@ -1,4 +1,4 @@
-namespace trainTracker;
+namespace traintracker;
 
 
 public partial class MainPage : ContentPage

@@ -1,9 +1,7 @@
-using CommunityToolkit.Maui.Core.Extensions;
-using CommunityToolkit.Maui.Extensions;
 using CommunityToolkit.Maui.Views;
 using Microsoft.Maui.Controls.Shapes;
 
-using swissstructures;
+using static traintracker.swissstructures;
 
 using System;
 using System.Collections.Generic;
@@ -25,12 +23,12 @@ public partial class MainPage : ContentPage
 /// Loads the station board twice, first departures and then arrivals, and binds each list to its
 /// view. Returns false when a request or the parsing fails, and true otherwise.
 /// </summary>
-private async Task<bool> getStationScheduleSwiss()
+private async Task<bool> dispSwissDepArr()
     {
         await Task.Delay(100);
         depinfo = new List<departures>();
         arrinfo = new List<arrivals>();
-        string schdate = dtFromDate.Date.Year.ToString("0000") + "-" + dtFromDate.Date.Month.ToString("00") + "-" + dtFromDate.Date.Day.ToString("00");
+        string schdate = dtFromDate.Date.Value.Year.ToString("0000") + "-" + dtFromDate.Date.Value.Month.ToString("00") + "-" + dtFromDate.Date.Value.Day.ToString("00");
         HtmlRemoval hr = new HtmlRemoval();
         string qstr = string.Empty;
         string toCode = string.Empty;
@@ -81,7 +79,7 @@ private async Task<bool> getStationScheduleSwiss()
         opstr = string.Empty;
         toCode = string.Empty;
         swissstructures.DepArrRootObject tInformationResult = new swissstructures.DepArrRootObject();
-        string url = "http://transport.opendata.ch/v1/stationboard?station=";
+        string url = (_configuration?["Swiss:url"] ?? "http://transport.opendata.ch") + "/v1/stationboard?station=";
         try
         {
             // The request asks for 60 entries even though at most 26 are listed, because entries
@@ -156,8 +154,8 @@ private async Task<bool> getStationScheduleSwiss()
             lvTrainViewDepart.ItemsSource = depinfo;
 
 
-            url = "http://transport.opendata.ch/v1/stationboard?station=";
-            request = (HttpWebRequest)WebRequest.Create(url + cqstr + "&limit=60&lang=en&arrdep=arr");
+            url = (_configuration?["Swiss:url"] ?? "http://transport.opendata.ch") + "/v1/stationboard?station=";
+            request = (HttpWebRequest)WebRequest.Create(url + cqstr + "&limit=60&lang=en&type=arrival");
             request.Method = "GET";
             request.CookieContainer = _germancookies;
             resp = (HttpWebResponse)request.GetResponse();

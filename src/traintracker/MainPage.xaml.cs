@@ -64,6 +64,8 @@ public partial class MainPage : ContentPage
         InitializeComponent();
         _configuration = configuration;
         _townName = !string.IsNullOrEmpty(townname) ? townname : string.Empty;
+        lvTrainViewDepart.ItemTemplate = new DataTemplate(LoadDepartureTemplate);
+        setUpServices(configuration, _townName);
 
         try
         {
@@ -585,7 +587,6 @@ public partial class MainPage : ContentPage
         }
     }
 
-    [RelayCommand]
     public async Task displaySchedules()
     {
         // Matching is exact and case-sensitive, so the trimmed text after the last hyphen must
@@ -685,5 +686,35 @@ public partial class MainPage : ContentPage
         }
         return iResult;
 
+    }
+
+    private static readonly string[] dayThoughts =
+    {
+        "The journey of a thousand miles begins with one step.",
+        "It is not the destination, it is the journey.",
+        "Slow and steady wins the race.",
+        "Better late than never, but never late is better.",
+        "Travel light, travel far.",
+        "Every station is the start of a new journey.",
+        "A smile is the shortest distance between two people.",
+    };
+
+    /// <summary>
+    /// Shows the thought of the day under the operator.
+    /// </summary>
+    public void displayDayThought()
+    {
+        lbDayThought.Text = dayThoughts[DateTime.Today.DayOfYear % dayThoughts.Length];
+    }
+
+    /// <summary>
+    /// A page reached while the Reload flag is set fetches its station's board again.
+    /// </summary>
+    private void ContentPage_NavigatedTo(object sender, NavigatedToEventArgs e)
+    {
+        if (Preferences.Get("Reload", false))
+        {
+            OnRefreshClicked(btnSubmit, EventArgs.Empty);
+        }
     }
 }

@@ -5,6 +5,7 @@ using Microsoft.Maui.LifecycleEvents;
 using System;
 using System.Reflection;
 using System.Collections.Generic;
+#if ANDROID
 using Android.OS;
 using Android.Runtime;
 using Plugin.Firebase.Analytics;
@@ -14,6 +15,7 @@ using Google.Android.Material.AppBar;
 using AndroidX.AppCompat.Widget;
 using Android.Views;
 using Android.Graphics;
+#endif
 
 
 namespace traintracker;
@@ -44,6 +46,7 @@ public static class MauiProgram
 				fonts.AddFont("OpenSans-Regular.ttf", "OpenSansRegular");
 				fonts.AddFont("OpenSans-Semibold.ttf", "OpenSansSemibold");
 			})
+#if ANDROID
             .ConfigureLifecycleEvents(events =>
             {
                 events.AddAndroid(android => android
@@ -86,8 +89,11 @@ public static class MauiProgram
                         // Log app terminated
                         CrossFirebaseAnalytics.Current.LogEvent("app_terminated");
                     }));
-            });
+            })
+#endif
+            ;
 
+#if ANDROID
         // Register a handler customizer for Toolbar
         Microsoft.Maui.Handlers.ToolbarHandler.Mapper.AppendToMapping("CustomToolbarNoMargin", (handler, view) =>
         {
@@ -96,6 +102,7 @@ public static class MauiProgram
             platformView.ContentInsetStartWithNavigation = 0;
             platformView.SetContentInsetsAbsolute(0, 0);
         });
+#endif
 
 #if DEBUG
         builder.Logging.AddDebug();

@@ -17,6 +17,8 @@ namespace traintracker
         /// </summary>
         public austriaViewModel()
         {
+            // Fixed list, kept in this order for display; an ObservableCollection lets bound views
+            // see any later adds or removals.
             CityPairs = new ObservableCollection<CityPair>
             {
                 new CityPair("Wien-Hbf", "Innsbruck-hbf"),
@@ -36,6 +38,8 @@ namespace traintracker
 
             /// <summary>
             /// c1 is the departure station and c2 the arrival; both are stored as given, unchecked.
+            /// Stores both names exactly as given, with no trimming, case change or check, so an
+            /// empty name stays empty.
             /// </summary>
             public CityPair(string c1, string c2)
             {

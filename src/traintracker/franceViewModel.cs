@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using System;
 
-namespace trainTracker
+namespace traintracker
 {
     /// <summary>
     /// Holds a fixed list of French city and station names laid out as pairs, one name per column,

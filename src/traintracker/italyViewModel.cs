@@ -1,4 +1,4 @@
-namespace trainTracker
+namespace traintracker
 {
     internal class italyViewModel
     {

@@ -1,7 +1,7 @@
 using CommunityToolkit.Maui.Views;
 using CommunityToolkit.Maui.Core;
 
-namespace trainTracker;
+namespace traintracker;
 
 public partial class loadingPopUp : Popup
 {

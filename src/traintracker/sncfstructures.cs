@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace trainTracker
+namespace traintracker
 {
     /// <summary>
     /// Holds only nested data shapes and is never instantiated for its own state; the nested types

@@ -2,7 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 
 
-namespace trainTracker
+namespace traintracker
 {
     class swissViewModel
     {

@@ -3,7 +3,7 @@ using System;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 
-namespace trainTracker
+namespace traintracker
 {
     /// <summary>
     /// Container for the JSON models of a station board response; the nested classes carry the

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-namespace trainTracker
+namespace traintracker
 {
     //<---------This is for GetArrivalBoard----------->
 

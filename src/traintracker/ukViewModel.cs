@@ -1,7 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 
-namespace trainTracker
+namespace traintracker
 {
     /// <summary>
     /// This supplies a fixed, hardcoded list of stations. It does no lookups, and the list never

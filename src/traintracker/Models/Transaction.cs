@@ -1,0 +1,5 @@
+namespace traintracker.Models;
+
+public class Transaction
+{
+}
