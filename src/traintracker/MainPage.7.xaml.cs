@@ -174,7 +174,7 @@ namespace traintracker
 
                         foreach (var arrRegion in arrRegionsLatLong)
                         {
-                            if (latitude <= arrRegion.latitude && longitude == arrRegion.longitude)
+                            if (latitude <= arrRegion.latitude && longitude <= arrRegion.longitude)
                             {
                                 // The loop does not stop on a match, so when several regions
                                 // match, the last one in array order sets the label.

@@ -227,6 +227,10 @@ namespace traintracker
         public List<Terminu> terminus { get; set; }
         public Context context { get; set; }
         public List<Arrival> arrivals { get; set; }
+        /// <summary>
+        /// The departures board sends items of the same shape under this key.
+        /// </summary>
+        public List<Arrival> departures { get; set; }
         public List<Link> links { get; set; }
         public List<object> notes { get; set; }
         public List<object> exceptions { get; set; }

@@ -1,0 +1,82 @@
+using System.Globalization;
+
+namespace traintracker.Tests;
+
+public class MainScreenTests : AppTest
+{
+    public MainScreenTests(AppFixture fixture) : base(fixture)
+    {
+    }
+
+    [Fact]
+    public void Start_ShowsMainScreenWithRunningClockAndTheStartAddressAlert()
+    {
+        var start = Device.Restart().Concat(Device.Wait(1)).ToList();
+        var first = Device.Show();
+        var later = Run("wait 2", "show");
+
+        Assert.Contains("ALERT eurovoyages:: Error in Station Name Sorry - error 122", start);
+        Assert.Equal("MainPage", PageName(first));
+        Assert.Matches(@"^\d\d:\d\d:\d\d$", Value(later, "lbCurrentTime"));
+        Assert.NotEqual(Value(first, "lbCurrentTime"), Value(later, "lbCurrentTime"));
+    }
+
+    [Fact]
+    public void FourLettersListSortedSuggestions_FewerHideThem()
+    {
+        var rows = Rows(Run("type tbFromTown Genev", "show"), "lvTownNames");
+
+        Assert.Contains("Geneve-Switzerland", rows);
+        Assert.All(rows, r => Assert.StartsWith("Genev", r));
+        Assert.Equal(rows.OrderBy(r => r, StringComparer.Create(new CultureInfo("fr-FR"), false)), rows);
+        Assert.Null(Value(Run("type tbFromTown Gen", "show"), "lvTownNames"));
+    }
+
+    [Fact]
+    public void CountrySuffixFiltersSuggestionsByCountryCode()
+    {
+        var rows = Rows(Run("type tbFromTown Brussels-BE", "show"), "lvTownNames");
+
+        Assert.NotEmpty(rows);
+        Assert.All(rows, r => Assert.EndsWith("-Belgium", r));
+    }
+
+    [Fact]
+    public void TappedSuggestionGoesIntoTheBox()
+    {
+        var rows = Rows(Run("type tbFromTown Genev", "show"), "lvTownNames");
+        var page = Run("tap lvTownNames 1", "show");
+
+        Assert.Equal(rows[1], Value(page, "tbFromTown"));
+        Assert.Null(Value(page, "lvTownNames"));
+    }
+
+    [Fact]
+    public void ResetEmptiesTheBoxTheListsAndTheOperator()
+    {
+        Search("Bern-Switzerland");
+        var page = Run("click btnReset", "show");
+
+        Assert.Equal(string.Empty, Value(page, "tbFromTown"));
+        Assert.Equal(string.Empty, Value(page, "lbOrg"));
+        Assert.Empty(Rows(page, "lvTrainViewDepart"));
+        Assert.Empty(Rows(page, "lvTrainViewArrive"));
+    }
+
+    [Fact]
+    public void ExitQuitsTheApp()
+    {
+        Assert.Contains("QUIT", Run("click btnExit"));
+        Assert.True(Device.HasQuit);
+    }
+
+    [Fact]
+    public void QuickLinkFillsTheBoxAndSearches()
+    {
+        var page = Run("click Bern, Switzerland", "wait 4", "show");
+
+        Assert.Equal("Bern-Switzerland", Value(page, "tbFromTown"));
+        Assert.Equal("SBB", Value(page, "lbOrg"));
+        Assert.NotEmpty(Rows(page, "lvTrainViewDepart"));
+    }
+}
