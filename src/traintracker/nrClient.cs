@@ -42,7 +42,7 @@ namespace traintracker
     /// These property names already match the JSON keys. Renaming one stops that key from binding
     /// unless a JsonProperty attribute is added.
     /// </summary>
-    class nsArrival
+    public class nsArrival
     {
         [System.Serializable]
         public class Arrival
@@ -127,7 +127,7 @@ namespace traintracker
     /// Every nested type repeats its nsArrival counterpart but is a distinct class. A Message or
     /// Product from one cannot be assigned to the other.
     /// </summary>
-    class nsDepaarture
+    public class nsDepaarture
     {
         [System.Serializable]
         public class Departure
