@@ -24,18 +24,18 @@ public class MainScreenTests : AppTest
     [Fact]
     public void FourLettersListSortedSuggestions_FewerHideThem()
     {
-        var rows = Rows(Run("type tbFromTown Genev", "show"), "lvTownNames");
+        var rows = Rows(Run("type tbFromTown Genev", "wait 1", "show"), "lvTownNames");
 
         Assert.Contains("Geneve-Switzerland", rows);
         Assert.All(rows, r => Assert.StartsWith("Genev", r));
         Assert.Equal(rows.OrderBy(r => r, StringComparer.Create(new CultureInfo("fr-FR"), false)), rows);
-        Assert.Null(Value(Run("type tbFromTown Gen", "show"), "lvTownNames"));
+        Assert.Null(Value(Run("type tbFromTown Gen", "wait 1", "show"), "lvTownNames"));
     }
 
     [Fact]
     public void CountrySuffixFiltersSuggestionsByCountryCode()
     {
-        var rows = Rows(Run("type tbFromTown Brussels-BE", "show"), "lvTownNames");
+        var rows = Rows(Run("type tbFromTown Brussels-BE", "wait 1", "show"), "lvTownNames");
 
         Assert.NotEmpty(rows);
         Assert.All(rows, r => Assert.EndsWith("-Belgium", r));
@@ -44,7 +44,7 @@ public class MainScreenTests : AppTest
     [Fact]
     public void TappedSuggestionGoesIntoTheBox()
     {
-        var rows = Rows(Run("type tbFromTown Genev", "show"), "lvTownNames");
+        var rows = Rows(Run("type tbFromTown Genev", "wait 1", "show"), "lvTownNames");
         var page = Run("tap lvTownNames 1", "show");
 
         Assert.Equal(rows[1], Value(page, "tbFromTown"));
