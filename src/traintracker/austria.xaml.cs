@@ -36,7 +36,7 @@ public partial class austria : ContentPage
         Button b = (Button)sender;
         string town = b.Text;
 
-        await ShowMessage("Please wait - Do not press any other Button - Extracting schedues for " + town);
+        await ShowMessage("Please wait - Do not press any other Button - Extracting schedules for " + town);
         // The suffix is added after the notice, so the toast shows the bare station name while
         // MainPage receives the country-qualified one.
         town += "-Austria";

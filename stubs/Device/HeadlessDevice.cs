@@ -45,7 +45,8 @@ public sealed class HeadlessDevice : IDisposable
         if (loop.Started) throw new InvalidOperationException("the device is already started; Restart() relaunches the app");
         var thread = new Thread(() => loop.Run()) { Name = "main", IsBackground = true };
         thread.Start();
-        return Do(Launch, Settle);
+        // As on a phone, the screen stands a moment before the first command: the clock ticks and the start search runs.
+        return Do(Launch, TimeSpan.FromSeconds(1.5));
     }
 
     /// <summary>Closes the app and launches it anew (a fresh App, shell and MainPage), for tests.</summary>
