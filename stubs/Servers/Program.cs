@@ -48,13 +48,6 @@ public static class Program
     public static int Main(string[] args)
     {
         var root = StandInServers.FindRepoRoot(AppContext.BaseDirectory);
-        if (args.Length > 0 && args[0] == "--write-sql")
-        {
-            var target = args.Length > 1 ? args[1] : Path.Combine(root, "src", "traintracker", "Database", "euroTrains.sql");
-            SqlScript.Write(Timetable.Load(Path.Combine(root, "stubs", "Servers", "data", "timetable.json")), target);
-            Console.WriteLine("wrote " + target);
-            return 0;
-        }
         using var servers = StandInServers.Start(root);
         Console.WriteLine("stand-ins ready");
         Console.Out.Flush();

@@ -14,12 +14,7 @@ public sealed class AppFixture : IDisposable
 
     public AppFixture()
     {
-        var root = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(root, "stubs")))
-        {
-            root = Path.GetDirectoryName(root);
-        }
-        _servers = StandInServers.Start(root);
+        _servers = StandInServers.Start(StandInServers.FindRepoRoot(AppContext.BaseDirectory));
         Device.Start();
     }
 

@@ -1,6 +1,6 @@
 -- euroTrains: the trainTracker app's database (countries, stations, saved trips).
 -- Plain CREATE TABLE and INSERT statements that both SQL Server and SQLite read.
--- Generated from stubs/Servers/data/timetable.json by: dotnet run --project stubs/Servers -- --write-sql
+-- Its stations and codes agree with stubs/Servers/data/timetable.json.
 
 CREATE TABLE countries (countryCode nvarchar(2) NOT NULL PRIMARY KEY, countryName nvarchar(50) NOT NULL);
 INSERT INTO countries (countryCode, countryName) VALUES ('AT', 'Austria');

@@ -1,4 +1,4 @@
-// Stand-in for the Firebase Realtime Database REST API: GET/PUT/PATCH/POST/DELETE /{path}.json on an in-memory JSON tree seeded from data/firebase.json.
+// Stand-in for the Firebase Realtime Database REST API: GET and PUT /{path}.json on an in-memory JSON tree seeded from data/firebase.json.
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -16,7 +16,7 @@ public sealed class FirebaseService(string seedPath) : IService
             return Reply.Json(new { error = "404 Not Found" }, 404);
         var keys = r.Path[..^".json".Length].Split('/', StringSplitOptions.RemoveEmptyEntries).Select(HttpHost.Decode).ToArray();
         JToken body = null;
-        if (r.Method is "PUT" or "PATCH" or "POST")
+        if (r.Method == "PUT")
         {
             try { body = JToken.Parse(string.IsNullOrWhiteSpace(r.Body) ? "null" : r.Body); }
             catch (JsonException) { return Reply.Json(new { error = "Invalid data; couldn't parse JSON object, array, or value." }, 400); }
@@ -30,17 +30,6 @@ public sealed class FirebaseService(string seedPath) : IService
                 case "PUT":
                     Set(keys, body);
                     return Json(body);
-                case "PATCH":
-                    if (body is not JObject changes) return Reply.Json(new { error = "Invalid data; couldn't parse JSON object." }, 400);
-                    foreach (var p in changes.Properties()) Set(keys.Append(p.Name).ToArray(), p.Value);
-                    return Json(changes);
-                case "POST":
-                    var name = "-N" + Guid.NewGuid().ToString("N")[..18];
-                    Set(keys.Append(name).ToArray(), body);
-                    return Reply.Json(new { name });
-                case "DELETE":
-                    Set(keys, null);
-                    return Json(null);
                 default:
                     return Reply.Json(new { error = "Method not allowed" }, 405);
             }
