@@ -100,21 +100,6 @@ public partial class MainPage : ContentPage
             found = false;
         }
 
-        if (!found)
-        {
-            depinfo = new List<departures>();
-            arrinfo = new List<arrivals>();
-        }
-        // Setting the source to null first makes the view rebind even to a list of the same type.
-        lvTrainViewDepart.ItemsSource = null;
-        lvTrainViewDepart.ItemsSource = depinfo;
-        lvTrainViewArrive.ItemsSource = null;
-        lvTrainViewArrive.ItemsSource = arrinfo;
-        if (!found)
-        {
-            return false;
-        }
-        displayDayThought();
-        return true;
+        return showBoards(found);
     }
 }

@@ -102,12 +102,7 @@ public partial class MainPage : ContentPage
             return false;
         }
 
-        lvTrainViewDepart.ItemsSource = null;
-        lvTrainViewDepart.ItemsSource = depinfo;
-        lvTrainViewArrive.ItemsSource = null;
-        lvTrainViewArrive.ItemsSource = arrinfo;
-        displayDayThought();
-        return true;
+        return showBoards(true);
     }
 
     /// <summary>

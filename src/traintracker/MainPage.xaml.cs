@@ -708,6 +708,28 @@ public partial class MainPage : ContentPage
     }
 
     /// <summary>
+    /// Binds the boards read, null first so the views rebind to lists of the same type; a board not
+    /// found is bound empty. The day's thought is shown with a board found.
+    /// </summary>
+    private bool showBoards(bool found)
+    {
+        if (!found)
+        {
+            depinfo = new List<departures>();
+            arrinfo = new List<arrivals>();
+        }
+        lvTrainViewDepart.ItemsSource = null;
+        lvTrainViewDepart.ItemsSource = depinfo;
+        lvTrainViewArrive.ItemsSource = null;
+        lvTrainViewArrive.ItemsSource = arrinfo;
+        if (found)
+        {
+            displayDayThought();
+        }
+        return found;
+    }
+
+    /// <summary>
     /// A page reached while the Reload flag is set fetches its station's board again.
     /// </summary>
     private void ContentPage_NavigatedTo(object sender, NavigatedToEventArgs e)
