@@ -199,7 +199,7 @@ public partial class MainPage : ContentPage
         {
             // The board call uses fromStationCode, the code read from the stations table, not the
             // typed or selected name.
-            string res = await SendDarwinSoapRequestAsync(createDepEnvelope(fromStationCode, "from"), _configuration?["Darwin:url"]);
+            string res = await SendDarwinSoapRequestAsync(createDepEnvelope(fromStationCode, "from", apiKey), _configuration?["Darwin:url"]);
 
             var xml = XDocument.Parse(res);
 
@@ -283,7 +283,7 @@ public partial class MainPage : ContentPage
 
         try
         {
-            string res = await SendDarwinSoapRequestAsync(createArrEnvelope(fromStationCode, "to"), _configuration?["Darwin:url"]);
+            string res = await SendDarwinSoapRequestAsync(createArrEnvelope(fromStationCode, "to", apiKey), _configuration?["Darwin:url"]);
 
             var xml = XDocument.Parse(res);
 
@@ -327,9 +327,9 @@ public partial class MainPage : ContentPage
 
     /// <summary>
     /// Builds the departure board request: up to 20 services in the next 120 minutes from now, with
-    /// direction used as filterType.
+    /// direction used as filterType and apiKey as the access token.
     /// </summary>
-    public static string createDepEnvelope(string stationCode, string direction)
+    public static string createDepEnvelope(string stationCode, string direction, string apiKey)
     {
         return "<soap:Envelope xmlns:soap=\"http://www.w3.org/2003/05/soap-envelope\" " +
 
@@ -341,7 +341,7 @@ public partial class MainPage : ContentPage
 
       "<typ:AccessToken>" +
 
-      "<typ:TokenValue>YOUR_DARWIN_ACCESS_TOKEN</typ:TokenValue>" +
+      "<typ:TokenValue>" + apiKey + "</typ:TokenValue>" +
 
       "</typ:AccessToken>" +
 
@@ -374,7 +374,7 @@ public partial class MainPage : ContentPage
     /// Same shape as the departure envelope but for the arrival board; numRows 20, timeOffset 0,
     /// timeWindow 120 minutes.
     /// </summary>
-    public static string createArrEnvelope(string stationCode, string direction)
+    public static string createArrEnvelope(string stationCode, string direction, string apiKey)
     {
         return "<soap:Envelope xmlns:soap=\"http://www.w3.org/2003/05/soap-envelope\" " +
 
@@ -386,7 +386,7 @@ public partial class MainPage : ContentPage
 
 "<typ:AccessToken>" +
 
-"<typ:TokenValue>YOUR_DARWIN_ACCESS_TOKEN</typ:TokenValue>" +
+"<typ:TokenValue>" + apiKey + "</typ:TokenValue>" +
 
 "</typ:AccessToken>" +
 
@@ -416,14 +416,14 @@ public partial class MainPage : ContentPage
     }
 
     /// <summary>
-    /// Posts a request envelope to the service at baseUrl and returns the raw response text; line
-    /// breaks are removed from the envelope before sending.
+    /// Posts a SOAP 1.2 request envelope to the service at baseUrl and returns the raw response
+    /// text; line breaks are removed from the envelope before sending.
     /// </summary>
     public static async Task<string> SendDarwinSoapRequestAsync(string soapEnvelope, string baseUrl = null)
     {
         using var httpClient = new HttpClient();
         httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-        var content = new StringContent(soapEnvelope.Replace(Environment.NewLine, ""), System.Text.Encoding.UTF8, "text/xml");
+        var content = new StringContent(soapEnvelope.Replace(Environment.NewLine, ""), System.Text.Encoding.UTF8, "application/soap+xml");
 
         var response = await httpClient.PostAsync((baseUrl ?? "https://lite.realtime.nationalrail.co.uk") + "/OpenLDBWS/ldb12.asmx", content).ConfigureAwait(false);
 
@@ -560,16 +560,12 @@ public partial class MainPage : ContentPage
         DateTime quarterPastFive = dateTime.AddMinutes(-3);
         string quarterTime = quarterPastFive.Hour.ToString("00") + ":" + quarterPastFive.Minute.ToString("00");
         DateTime selectedTime = TimeZoneInfo.ConvertTime(DateTime.Now, targetZone);
-        if (orgCountry == "UK")
-        {
-            selectedTime = selectedTime.AddHours(-1);
-        }
         String currentTime = selectedTime.Hour.ToString("00") + ":" + selectedTime.Minute.ToString("00");
-        // waitSeconds is the gap between the scheduled time and three minutes before it, so it is
-        // always 180 seconds, counted from the tap.
-        double waitSeconds = dateTime.Subtract(quarterPastFive).TotalSeconds;
+        // waitSeconds runs from the country's current time to three minutes before the scheduled
+        // time; a train due within three minutes rings at once.
+        double waitSeconds = quarterPastFive.TimeOfDay.Subtract(selectedTime.TimeOfDay).TotalSeconds;
 
-        waitSeconds = Math.Abs(waitSeconds);
+        waitSeconds = Math.Max(waitSeconds, 0);
         hlAlarm.Focus();
         // The wait runs on a background thread so the UI stays responsive; playback is sent back
         // to the main thread because media controls must be touched there.
@@ -665,15 +661,11 @@ public partial class MainPage : ContentPage
         DateTime quarterPastFive = dateTime.AddMinutes(-3);
         string quarterTime = quarterPastFive.Hour.ToString("00") + ":" + quarterPastFive.Minute.ToString("00");
         DateTime selectedTime = TimeZoneInfo.ConvertTime(DateTime.Now, targetZone);
-        if (orgCountry == "UK")
-        {
-            selectedTime = selectedTime.AddHours(-1);
-        }
         String currentTime = selectedTime.Hour.ToString("00") + ":" + selectedTime.Minute.ToString("00");
-        // As for departures, this is always 180 seconds.
-        double waitSeconds = dateTime.Subtract(quarterPastFive).TotalSeconds;
+        // As for departures, the wait ends three minutes before the scheduled arrival.
+        double waitSeconds = quarterPastFive.TimeOfDay.Subtract(selectedTime.TimeOfDay).TotalSeconds;
 
-        waitSeconds = Math.Abs(waitSeconds);
+        waitSeconds = Math.Max(waitSeconds, 0);
 
         hlAlarm.Focus();
         Task.Factory.StartNew(() =>

@@ -55,12 +55,11 @@ private async Task<bool> dispSwissDepArr()
         DateTime tmpDateC = Convert.ToDateTime(ig.getCountryTime("Switzerland"));
         DateTime tmpDate = new DateTime(DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day, displayHour, displayMin, 0);
         tmpDateC = tmpDateC.CompareTo(tmpDate) > 0 ? tmpDateC : tmpDate;
-        tmpDateC = Convert.ToDateTime(ig.getCountryTime("Switzerland"));
-        // The start time put into schdate comes from the current Swiss time returned by
-        // ig.getCountryTime, as "HH" and "mm".
+        // The start time put into schdate is the later of the current Swiss time and the slider's
+        // hour, as "HH" and "mm".
         startTime.hh = tmpDateC.Hour.ToString("00");
         startTime.mm = tmpDateC.Minute.ToString("00");
-        // schdate ends up as "yyyy-MM-dd HH:mm".
+        // schdate ends up as "yyyy-MM-dd HH:mm", the board's start sent as datetime.
         schdate += " " + startTime.hh + ":" + startTime.mm;
         int idx;
         if (String.IsNullOrEmpty(fromStn))
@@ -84,7 +83,7 @@ private async Task<bool> dispSwissDepArr()
         {
             // The request asks for 60 entries even though at most 26 are listed, because entries
             // without a platform or departure are skipped.
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url + cqstr + "&limit=60&lang=en&arrdep=dep");
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url + cqstr + "&limit=60&lang=en&arrdep=dep&datetime=" + Uri.EscapeDataString(schdate));
             request.Method = "GET";
             request.CookieContainer = _germancookies;
             HttpWebResponse resp = (HttpWebResponse)request.GetResponse();
@@ -155,7 +154,7 @@ private async Task<bool> dispSwissDepArr()
 
 
             url = (_configuration?["Swiss:url"] ?? "http://transport.opendata.ch") + "/v1/stationboard?station=";
-            request = (HttpWebRequest)WebRequest.Create(url + cqstr + "&limit=60&lang=en&type=arrival");
+            request = (HttpWebRequest)WebRequest.Create(url + cqstr + "&limit=60&lang=en&type=arrival&datetime=" + Uri.EscapeDataString(schdate));
             request.Method = "GET";
             request.CookieContainer = _germancookies;
             resp = (HttpWebResponse)request.GetResponse();
@@ -173,14 +172,15 @@ private async Task<bool> dispSwissDepArr()
             };
 
             rVal = (tInformationResult != null && tInformationResult.stationboard != null) ? new List<swissstructures.Stationboard>(tInformationResult.stationboard) : null;
+            cntr = 0;
             if (rVal != null)
             {
                 for (int i = 0; i < rVal.Count; i++)
                 {
 
-                    // The arrival board is also filtered on stop.departure, and its value is shown
-                    // as the arrival time.
-                    if (rVal[i]?.stop?.departure == null)
+                    // The arrival board is filtered on stop.arrival, and its value is shown as the
+                    // arrival time.
+                    if (rVal[i]?.stop?.arrival == null)
                         continue;
                     if (!string.IsNullOrEmpty(rVal[i]?.stop?.platform))
                     {
@@ -189,15 +189,15 @@ private async Task<bool> dispSwissDepArr()
                         arrs.desStation = rVal[i].to;
                         arrs.originStation = (rVal[i]?.stop?.location?.name == null) ? String.Empty : (string)rVal[i]?.stop?.location?.name;
                         arrs.arrivalPlatform = rVal[i]?.stop?.platform;
-                        if (rVal[i]?.stop?.departure != null)
+                        if (rVal[i]?.stop?.arrival != null)
                         {
-                            var deptime = rVal[i]?.stop?.departure ?? Convert.ToDateTime(currentTime);
+                            var deptime = rVal[i]?.stop?.arrival ?? Convert.ToDateTime(currentTime);
                             deptime = TimeZoneInfo.ConvertTime(deptime, TimeZoneInfo.FindSystemTimeZoneById("Central Europe Standard Time"));
                             arrs.arrivalTime = deptime.Hour.ToString("00") + ":" + deptime.Minute.ToString("00");
                         }
                         else
                         {
-                            var deptime = (DateTime?)(rVal[i]?.stop?.departure != null ? Convert.ToDateTime(rVal[i]?.stop?.departure) : null);
+                            var deptime = (DateTime?)(rVal[i]?.stop?.arrival != null ? Convert.ToDateTime(rVal[i]?.stop?.arrival) : null);
                             arrs.arrivalTime = (deptime != null) ? deptime.Value.Hour.ToString("00") + ":" + deptime.Value.Minute.ToString("00") : string.Empty;
                         }
                         var arrivalTime = rVal[i].stop?.prognosis?.arrival as DateTime?;
@@ -209,9 +209,9 @@ private async Task<bool> dispSwissDepArr()
                         }
                         arrs.trainNumber = rVal[i]?.name;
                         arrinfo.Add(arrs);
-                        // This stop uses the loop index i, not a count of added rows, so skipped
-                        // entries mean fewer than 26 arrivals can be listed.
-                        if (i > 25)
+                        // As for departures, the loop stops after the 26th arrival has been added.
+                        cntr++;
+                        if (cntr > 25)
                             break;
 
                     }
@@ -225,8 +225,8 @@ private async Task<bool> dispSwissDepArr()
         }
         catch (WebException e)
         {
-            // Only protocol errors return false here. Other web errors leave the catch, still show
-            // the day thought and return true.
+            // Protocol errors and other web errors, such as a timeout or a failed name lookup,
+            // return false.
             if (e.Status == WebExceptionStatus.ProtocolError)
             {
                 var errorResponse = e.Response as HttpWebResponse;
@@ -234,6 +234,7 @@ private async Task<bool> dispSwissDepArr()
                 return false;
 
             }
+            return false;
         }
         catch (Exception e)
         {

@@ -51,6 +51,8 @@ public partial class MainPage : ContentPage
     public string stnname;
     public string orgCountry;
     private bool isUpdatingText = false;
+    // Lookups share Conn, which runs one reader at a time, so each lookup waits for the one before.
+    private readonly SemaphoreSlim lookupGate = new SemaphoreSlim(1, 1);
     public bool bErrorFlag = false;
     public double sliderValue = 0;
 
@@ -160,8 +162,10 @@ public partial class MainPage : ContentPage
         MainThread.BeginInvokeOnMainThread(() =>
         {
             // The first tick comes after one second and then every second. Threading.Timer
-            // callbacks run on pool threads, so the label is updated on the main thread.
-            var myTimer = new System.Threading.Timer((obj) =>
+            // callbacks run on pool threads, so the label is updated on the main thread. The page
+            // holds the timer, and a later load replaces it.
+            timer?.Dispose();
+            timer = new System.Threading.Timer((obj) =>
             {
                 MainThread.InvokeOnMainThreadAsync(() =>
                 {
@@ -298,6 +302,8 @@ public partial class MainPage : ContentPage
         catch (Exception exc)
         {
             var str = exc.Message;
+            Conn = null;
+            return false;
         }
         return true;
 
@@ -371,6 +377,7 @@ public partial class MainPage : ContentPage
             query = "select (b.stationName + '-' + a.countryName) as countryStationName, b.stationName from countries a, stations b where a.countryCode = b.countryCode and b.stationName like @station + '%'";
         }
 
+        await lookupGate.WaitAsync();
         try
         {
             // Conn stays open and shared across lookups. Only the command and reader are disposed
@@ -451,6 +458,10 @@ public partial class MainPage : ContentPage
             lvTownNames.IsVisible = false;
             tbFromTown.Text = string.Empty;
             tbFromTown.Focus();
+        }
+        finally
+        {
+            lookupGate.Release();
         }
     }
 
@@ -673,8 +684,9 @@ public partial class MainPage : ContentPage
             if (sqlReader != null)
             {
                 sqlReader.Close();
-                sqlReader.DisposeAsync();
+                sqlReader.Dispose();
             }
+            sqlCommand?.Dispose();
             // Conn is closed and set to null after every call, so the next database use goes
             // through setConnection again.
             if (Conn != null)

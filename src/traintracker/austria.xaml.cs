@@ -22,8 +22,8 @@ public partial class austria : ContentPage
     }
     protected async void onReturnClicked(object sender, EventArgs e)
     {
-        // Passes an empty town, whereas station buttons pass a name.
-        await Navigation.PushModalAsync(new MainPage(_configuration, String.Empty));
+        // Goes back to the main page that opened this page.
+        await Navigation.PopModalAsync();
     }
     protected void onExitClicked(object sender, EventArgs e)
     {

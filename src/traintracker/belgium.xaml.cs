@@ -22,7 +22,8 @@ public partial class belgium : ContentPage
 
     protected async void onReturnClicked(object sender, EventArgs e)
     {
-        await Navigation.PushModalAsync(new MainPage(_configuration, ""));
+        // Goes back to the main page that opened this page.
+        await Navigation.PopModalAsync();
 
     }
     protected void onExitClicked(object sender, EventArgs e)

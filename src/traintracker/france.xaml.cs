@@ -31,8 +31,8 @@ public partial class france : ContentPage
 
     protected async void onReturnClicked(System.Object sender, System.EventArgs e)
     {
-        // Passes an empty town, where the station buttons pass a name.
-        await Navigation.PushModalAsync(new MainPage(_configuration, string.Empty));
+        // Goes back to the main page that opened this page.
+        await Navigation.PopModalAsync();
     }
     protected void onExitClicked(System.Object sender, System.EventArgs e)
     {

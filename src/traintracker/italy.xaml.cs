@@ -35,7 +35,8 @@ public partial class italy : ContentPage
     }
     protected async void onReturnClicked(object sender, EventArgs e)
     {
-        await Navigation.PushModalAsync(new MainPage(_configuration, string.Empty));
+        // Goes back to the main page that opened this page.
+        await Navigation.PopModalAsync();
     }
     protected void onExitClicked(object sender, EventArgs e)
     {

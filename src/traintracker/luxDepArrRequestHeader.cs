@@ -49,7 +49,7 @@ namespace traintracker
               new LuxStations( "Munsbach",                "Niederkorn#8270790", "A=1@O=Munsbach@X=6268484@Y=49630559@U=83@L=009270780@B=1@p=1725610705@"),
               new LuxStations( "Niederkorn",              "Noertzange#9863494", "A=1@O=Niederkorn@X=5893984@Y=49536811@U=83@L=008270790@B=1@p=1725610705@"),
               new LuxStations( "Noertzange",              "Merkholtz#9863787", "A=1@O=Noertzange@X=6050567@Y=49508126@U=83@L=009863494@B=1@p=1725610705@"),
-              new LuxStations( "Oberkorn",                "Oberkorn%239571002", "A=1@O=Belval-Rédange@X=5924188@Y=49502850@U=83@L=009460001@B=1@p=1725524385@"),
+              new LuxStations( "Oberkorn",                "Oberkorn%239571002", "A=1@O=Oberkorn@U=83@L=009571002@B=1@p=1725524385@"),
               new LuxStations( "Oetrange",                "Paradiso#9271143", "A=1@O=Oetrange@X=6258101@Y=49602846@U=83@L=009863118@B=1@p=1725610705@" ),
               new LuxStations( "Paradiso", "", ""),
               new LuxStations( "Pétange",                 "Roodt#9864574", "A=1@O=Pétange@X=5878909@Y=49554241@U=83@L=009864294@B=1@p=1725610705@"),

@@ -18,8 +18,8 @@ public partial class luxembourg : ContentPage
 
     protected async void onReturnClicked(object sender, EventArgs e)
     {
-        // An empty station string opens the main page with no station to fetch.
-        await Navigation.PushModalAsync(new MainPage(_configuration, String.Empty));
+        // Goes back to the main page that opened this page.
+        await Navigation.PopModalAsync();
     }
 
     protected void onExitClicked(object sender, EventArgs e)

@@ -18,8 +18,8 @@ public partial class netherlands : ContentPage
 
     protected async void onReturnClicked(object sender, EventArgs e)
     {
-        // An empty station name goes to MainPage here, unlike the station buttons.
-        await Navigation.PushModalAsync(new MainPage(_configuration, string.Empty));
+        // Goes back to the main page that opened this page.
+        await Navigation.PopModalAsync();
     }
     protected void onExitClicked(object sender, EventArgs e)
     {

@@ -203,7 +203,7 @@ namespace traintracker
             public Station station { get; set; }
 
             [JsonProperty("arrival")]
-            public object arrival { get; set; }
+            public DateTime? arrival { get; set; }
 
             [JsonProperty("arrivalTimestamp")]
             public object arrivalTimestamp { get; set; }

@@ -22,8 +22,8 @@ public partial class switzerland : ContentPage
 
     protected async void onReturnClicked(object sender, EventArgs e)
     {
-        // An empty town opens MainPage without a selected station.
-        await Navigation.PushModalAsync(new MainPage(_configuration, string.Empty));
+        // Goes back to the main page that opened this page.
+        await Navigation.PopModalAsync();
     }
     protected void onExitClicked(object sender, EventArgs e)
     {

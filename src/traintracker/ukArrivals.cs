@@ -150,10 +150,10 @@ namespace traintracker
         public class Lt8Coaches
         {
             /// <summary>
-            /// This is a list. When a formation has a single coach, the converted JSON may hold one
-            /// object instead of an array, and deserialization fails for that shape.
+            /// This is a list. When a formation has a single coach, the converted JSON holds one
+            /// object instead of an array, which the converter reads as a one-coach list.
             /// </summary>
-            [JsonProperty("lt7:coach")]
+            [JsonProperty("lt7:coach"), JsonConverter(typeof(SingleOrArrayConverter<Lt7Coach>))]
             public List<Lt7Coach>? lt7coach { get; set; }
 
         }
@@ -222,10 +222,10 @@ namespace traintracker
         public class Lt8TrainServices
         {
             /// <summary>
-            /// As with coaches, a single service may appear as one object instead of an array, and
-            /// this list binding expects an array.
+            /// As with coaches, a single service appears as one object instead of an array, and is
+            /// read as a one-service list.
             /// </summary>
-            [JsonProperty("lt8:service")]
+            [JsonProperty("lt8:service"), JsonConverter(typeof(SingleOrArrayConverter<Lt8Service>))]
             public List<Lt8Service>? lt8service { get; set; }
         }
 

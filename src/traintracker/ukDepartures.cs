@@ -145,7 +145,7 @@ namespace traintracker
 
         public class Lt8Coaches
         {
-            [JsonProperty("lt7:coach")]
+            [JsonProperty("lt7:coach"), JsonConverter(typeof(SingleOrArrayConverter<Lt7Coach>))]
             public List<Lt7Coach>? lt7coach { get; set; }
         }
 
@@ -216,7 +216,7 @@ namespace traintracker
             /// <summary>
             /// A board with no services leaves this null instead of empty.
             /// </summary>
-            [JsonProperty("lt8:service")]
+            [JsonProperty("lt8:service"), JsonConverter(typeof(SingleOrArrayConverter<Lt8Service>))]
             public List<Lt8Service>? lt8service { get; set; }
         }
 

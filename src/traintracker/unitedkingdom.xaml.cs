@@ -22,8 +22,8 @@ public partial class unitedkingdom : ContentPage
     }
     protected async void onReturnClicked(System.Object sender, System.EventArgs e)
     {
-        // An empty station string is passed when returning without a selection.
-        await Navigation.PushModalAsync(new MainPage(_configuration, string.Empty));
+        // Goes back to the main page that opened this page.
+        await Navigation.PopModalAsync();
     }
     protected void onExitClicked(System.Object sender, System.EventArgs e)
     {

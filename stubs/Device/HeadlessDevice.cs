@@ -145,7 +145,7 @@ public sealed class HeadlessDevice : IDisposable
         Window.Handler = new HostHandler(context, this);
         var alerts = typeof(Window).GetProperty("AlertManager", Any)?.GetValue(Window);
         alerts?.GetType().GetMethod("Subscribe", Any, System.Type.EmptyTypes)?.Invoke(alerts, null);
-        Window.ModalPushed += (_, e) => ShowPage(e.Modal);
+        Window.ModalPushed += (_, e) => { ShowPage(e.Modal); NavigatedTo(e.Modal); };
         Window.ModalPopped += (_, e) => { Call(e.Modal, "SendUnloaded"); ShowPage(TopPage); };
 
         ((IWindow)Window).Created();
@@ -164,6 +164,15 @@ public sealed class HeadlessDevice : IDisposable
         if (page == null) return;
         if (page.Handler == null) page.Handler = new HostHandler(context, this);
         if (typeof(VisualElement).GetProperty("IsLoadedFired", Any)?.GetValue(page) is not true) Call(page, "SendLoaded");
+    }
+
+    /// <summary>A platform raises NavigatedTo once a pushed page is shown; that flushes the alerts the page asked for before.</summary>
+    static void NavigatedTo(Page page)
+    {
+        if (typeof(Page).GetProperty("HasNavigatedTo", Any)?.GetValue(page) is not false) return;
+        var ctor = typeof(NavigatedToEventArgs).GetConstructors(Any).OrderBy(c => c.GetParameters().Length).First();
+        var args = ctor.Invoke(ctor.GetParameters().Select(p => p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray());
+        typeof(Page).GetMethod("SendNavigatedTo", Any, new[] { typeof(NavigatedToEventArgs) })?.Invoke(page, new[] { args });
     }
 
     void Close()

@@ -18,7 +18,7 @@ public static class StandInServers
         {
             var http = new HttpHost(HttpPrefix, new IService[]
             {
-                new SwissService(timetable), new DarwinService(timetable), new SncfService(timetable),
+                new SwissService(timetable), new DarwinService(timetable, Path.Combine(data, "darwin-tokens.txt")), new SncfService(timetable),
                 new DbService(timetable), new IRailService(timetable), new NsService(timetable),
                 new ViaggiaTrenoService(timetable), new ObbService(timetable),
                 new GoogleService(Path.Combine(data, "gazetteer.json")), new FirebaseService(Path.Combine(data, "firebase.json")),

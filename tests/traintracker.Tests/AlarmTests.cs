@@ -17,6 +17,29 @@ public class AlarmTests : AppTest
     }
 
     [Theory]
+    [InlineData("lvTrainViewDepart", "marugelara.wav")]
+    [InlineData("lvTrainViewArrive", "subramanyam.wav")]
+    public void AlarmRingsThreeMinutesBeforeTheTrain(string list, string sound)
+    {
+        Search("Bern-Switzerland");
+        var now = TimeZoneInfo.ConvertTime(DateTime.Now, TimeZoneInfo.FindSystemTimeZoneById("Europe/Zurich"));
+        string In(int minutes) => now.AddMinutes(minutes).ToString("HH:mm");
+        // Two trains on the board: one due in five minutes, one in three.
+        OnPage(page =>
+        {
+            page.FindByName<ItemsView>(list).ItemsSource = list == "lvTrainViewDepart"
+                ? new List<MainPage.departures> { new() { depTime = In(5) }, new() { depTime = In(3) } }
+                : new List<MainPage.arrivals> { new() { arrivalTime = In(5) }, new() { arrivalTime = In(3) } };
+        });
+
+        var inFive = Run("tap " + list + " 0", "wait 1");
+        var inThree = Run("tap " + list + " 1", "wait 1");
+
+        Assert.DoesNotContain(inFive, l => l.StartsWith("MEDIA"));
+        Assert.Contains("MEDIA plays " + sound, inThree);
+    }
+
+    [Theory]
     [InlineData("lvTrainViewDepart", "error 117")]
     [InlineData("lvTrainViewArrive", "error 118")]
     public void AlarmWithoutCountryAlerts(string list, string error)

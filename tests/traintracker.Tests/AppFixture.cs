@@ -1,4 +1,5 @@
 using Device;
+using Microsoft.Extensions.Configuration;
 using StandIns;
 
 namespace traintracker.Tests;
@@ -73,4 +74,22 @@ public abstract class AppTest
     }
 
     protected static string PageName(IEnumerable<string> page) => page.Last(l => l.StartsWith("PAGE ")).Split(' ')[1];
+
+    /// <summary>Opens a MainPage on a station, as the country pages do, with settings changed, and returns what the next seconds print.</summary>
+    protected List<string> OpenMainPage(string station, string setting, string value, double seconds = 4)
+    {
+        using var stream = typeof(MainPage).Assembly.GetManifestResourceStream("traintracker.appsettings.json");
+        var config = new ConfigurationBuilder().AddJsonStream(stream)
+            .AddInMemoryCollection(new Dictionary<string, string> { [setting] = value }).Build();
+        Device.App.Dispatcher.Dispatch(() => Device.Window.Navigation.PushModalAsync(new MainPage(config, station)));
+        return Device.Wait(seconds).Concat(Device.Show()).ToList();
+    }
+
+    /// <summary>Runs an action on the main thread of the page shown.</summary>
+    protected void OnPage(Action<MainPage> action)
+    {
+        Device.App.Dispatcher.Dispatch(() => action((MainPage)Device.TopPage));
+        Device.Wait(0);
+    }
+
 }

@@ -1,5 +1,4 @@
-using Microsoft.Extensions.Configuration;
-using System.Reflection;
+using System.Text.RegularExpressions;
 
 namespace traintracker.Tests;
 
@@ -64,13 +63,42 @@ public class BoardTests : AppTest
     [Fact]
     public void UkBoardWithoutRailKeyAlerts116()
     {
-        using var stream = typeof(MainPage).Assembly.GetManifestResourceStream("traintracker.appsettings.json");
-        var config = new ConfigurationBuilder().AddJsonStream(stream)
-            .AddInMemoryCollection(new Dictionary<string, string> { ["ukrailpid"] = string.Empty }).Build();
-
-        Device.App.Dispatcher.Dispatch(() => Device.Window.Navigation.PushModalAsync(new MainPage(config, "London Waterloo-UK")));
-        var lines = Device.Wait(4);
+        var lines = OpenMainPage("London Waterloo-UK", "ukrailpid", string.Empty);
 
         Assert.Contains(lines, l => l.StartsWith("ALERT") && l.EndsWith("error 116"));
+    }
+
+    [Fact]
+    public void SwissBoardStartsAtTheSlidersHour()
+    {
+        int hour = Math.Min(TimeZoneInfo.ConvertTime(DateTime.Now, TimeZoneInfo.FindSystemTimeZoneById("Europe/Zurich")).Hour + 2, 23);
+        OnPage(page => page.FindByName<Slider>("radSlider").Value = hour);
+
+        var first = Rows(Search("Bern-Switzerland"), "lvTrainViewDepart")[0];
+
+        Assert.True(string.CompareOrdinal(Regex.Match(first, @"\d\d:\d\d").Value, $"{hour:00}:00") >= 0, first);
+    }
+
+    [Fact]
+    public void SwissArrivalsShowArrivalTimesAndTrainsEndingHere()
+    {
+        var page = Search("Bern-Switzerland");
+        Dictionary<string, string> Times(string list, string label) => Rows(page, list).Select(r => r.Split(" | "))
+            .ToDictionary(f => f[Array.IndexOf(f, "Train:") + 1], f => f[Array.IndexOf(f, label) + 1]);
+        var departures = Times("lvTrainViewDepart", "Dep:");
+        var arrivals = Times("lvTrainViewArrive", "Arr:");
+        var callingHere = departures.Keys.Intersect(arrivals.Keys).ToList();
+
+        Assert.Contains(Rows(page, "lvTrainViewArrive"), r => r.Contains("| To: | Bern |"));
+        Assert.NotEmpty(callingHere);
+        Assert.All(callingHere, train => Assert.NotEqual(departures[train], arrivals[train]));
+    }
+
+    [Fact]
+    public void SwissServiceOutOfReachIsNoBoardFound()
+    {
+        var page = OpenMainPage("Bern-Switzerland", "Swiss:url", "http://127.0.0.1:1");
+
+        Assert.Equal(string.Empty, Value(page, "lbDayThought"));
     }
 }

@@ -13,10 +13,13 @@ public class MainScreenTests : AppTest
     {
         var start = Device.Restart().Concat(Device.Wait(1)).ToList();
         var first = Device.Show();
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
         var later = Run("wait 2", "show");
 
         Assert.Contains("ALERT eurovoyages:: Error in Station Name Sorry - error 122", start);
         Assert.Equal("MainPage", PageName(first));
+        Assert.False(string.IsNullOrEmpty(Value(first, "RegionLabel")));
         Assert.Matches(@"^\d\d:\d\d:\d\d$", Value(later, "lbCurrentTime"));
         Assert.NotEqual(Value(first, "lbCurrentTime"), Value(later, "lbCurrentTime"));
     }
@@ -30,6 +33,27 @@ public class MainScreenTests : AppTest
         Assert.All(rows, r => Assert.StartsWith("Genev", r));
         Assert.Equal(rows.OrderBy(r => r, StringComparer.Create(new CultureInfo("fr-FR"), false)), rows);
         Assert.Null(Value(Run("type tbFromTown Gen", "wait 1", "show"), "lvTownNames"));
+    }
+
+    [Fact]
+    public void DatabaseOutOfReachAlerts119()
+    {
+        var lines = OpenMainPage("Bern-Switzerland", "euroTrainsSQL", "Server=127.0.0.1,1;Database=euroTrains;Connect Timeout=2", 5);
+
+        Assert.Contains(lines, l => l.StartsWith("ALERT") && l.EndsWith("error 119"));
+    }
+
+    [Fact]
+    public void QuickTypingKeepsTheTextAndSuggests()
+    {
+        // Each letter lands before the lookup of the one before has read its rows.
+        Device.Settle = TimeSpan.Zero;
+        Run("type tbFromTown Gene", "type tbFromTown Genev");
+        Device.Settle = TimeSpan.FromMilliseconds(300);
+        var page = Run("wait 1", "show");
+
+        Assert.Equal("Genev", Value(page, "tbFromTown"));
+        Assert.Contains("Geneve-Switzerland", Rows(page, "lvTownNames"));
     }
 
     [Fact]

@@ -56,7 +56,7 @@ partial class MainPageViewModel : ObservableObject, INotifyPropertyChanged
         {
             return appServiceUrl;
         }
-        if (serverName.Length >= 0)
+        if (serverName.Length == 0)
         {
             return "https://192.168.219.100:44396";
         }
@@ -135,6 +135,7 @@ partial class MainPageViewModel : ObservableObject, INotifyPropertyChanged
             string time = now.ToString("MMddyyyyHH:mm:ss");
             toSign = Helpers.HmacService.ToSign(Helpers.Constants.GetDevID(), Helpers.Constants.GetAccessCode(), time);
             _capturedTimestamp = time;
+            request.timestamp = time;
             _capturedSignature = Helpers.HmacService.ToBase64String(Helpers.HmacService.CreateSignature(toSign, Helpers.Constants.GetAccessCode()));
             request.signature = _capturedSignature;
             if (request.desStation == "Union Sta")

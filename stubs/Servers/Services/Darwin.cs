@@ -5,8 +5,11 @@ using System.Xml.Linq;
 
 namespace StandIns;
 
-public sealed class DarwinService(Timetable tt) : IService
+public sealed class DarwinService(Timetable tt, string tokenFile) : IService
 {
+    // The access tokens issued, one a line.
+    readonly HashSet<string> tokens = File.ReadAllLines(tokenFile).Select(t => t.Trim()).Where(t => t.Length > 0).ToHashSet();
+
     static readonly XNamespace Soap11 = "http://schemas.xmlsoap.org/soap/envelope/", Soap12 = "http://www.w3.org/2003/05/soap-envelope";
     static readonly XNamespace Ldb = "http://thalesgroup.com/RTTI/2021-11-01/ldb/";
     static readonly XNamespace Lt4 = "http://thalesgroup.com/RTTI/2015-11-27/ldb/types";
@@ -30,10 +33,14 @@ public sealed class DarwinService(Timetable tt) : IService
         XDocument doc;
         try { doc = XDocument.Parse(r.Body); }
         catch (Exception) { return Fault(Soap12, 400, "Client", "Server was unable to read request. There is an error in the XML document."); }
-        var soap = doc.Root?.Name.Namespace == Soap11 ? Soap11 : Soap12;
+        // As an .asmx service does, the content type names the SOAP version: text/xml is SOAP 1.1,
+        // application/soap+xml is SOAP 1.2; an envelope of the other version is a version mismatch.
+        var soap = (r.Headers["Content-Type"] ?? "").StartsWith("application/soap+xml", StringComparison.OrdinalIgnoreCase) ? Soap12 : Soap11;
+        if (doc.Root?.Name.Namespace != soap)
+            return Fault(soap, 500, "VersionMismatch", "Possible SOAP version mismatch: Envelope namespace " + doc.Root?.Name.NamespaceName + " was unexpected.");
 
-        if (string.IsNullOrWhiteSpace(Local(doc, "TokenValue")?.Value))
-            return Fault(soap, 401, "Client", "401 Unauthorized: no access token was supplied.");
+        if (!tokens.Contains(Local(doc, "TokenValue")?.Value?.Trim() ?? ""))
+            return Fault(soap, 401, "Client", "401 Unauthorized: the access token is missing or was not issued.");
         var request = doc.Descendants().FirstOrDefault(e => e.Name.LocalName is "GetDepartureBoardRequest" or "GetArrivalBoardRequest"
             or "GetDepBoardWithDetailsRequest" or "GetArrBoardWithDetailsRequest");
         if (request == null) return Fault(soap, 500, "Client", "Unknown or unsupported operation.");
@@ -110,7 +117,7 @@ public sealed class DarwinService(Timetable tt) : IService
         var fault = soap == Soap11
             ? new XElement(soap + "Fault", new XElement("faultcode", "soap:" + code), new XElement("faultstring", message))
             : new XElement(soap + "Fault",
-                new XElement(soap + "Code", new XElement(soap + "Value", "soap:" + (code == "Client" ? "Sender" : "Receiver"))),
+                new XElement(soap + "Code", new XElement(soap + "Value", "soap:" + (code switch { "Client" => "Sender", "VersionMismatch" => code, _ => "Receiver" }))),
                 new XElement(soap + "Reason", new XElement(soap + "Text", new XAttribute(XNamespace.Xml + "lang", "en"), message)));
         return Envelope(soap, status, fault);
     }
