@@ -19,6 +19,8 @@ using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Graphics;
+using Microsoft.Maui.Media;
+using Color = Microsoft.Maui.Graphics.Color;
 using Newtonsoft.Json;
 using Plugin.Firebase.Analytics;
 using String = System.String;
