@@ -496,7 +496,7 @@ public partial class MainPage : ContentPage
         int position1 = 0;
         int minutes = 0;
         int hours = 0;
-        CommunityToolkit.Maui.Views.MediaElement myme = new CommunityToolkit.Maui.Views.MediaElement();
+        CommunityToolkit.Maui.Views.MediaElement alarmSound = new CommunityToolkit.Maui.Views.MediaElement();
         string mediaPath = string.Empty;
         departures item = ib.BindingContext as departures;
         // On Windows the sound is read as a file from the project's Resources/Raw folder, found by
@@ -514,7 +514,7 @@ public partial class MainPage : ContentPage
         }
         else
         {
-            myme.Source = CommunityToolkit.Maui.Views.MediaSource.FromResource("marugelara.wav");
+            alarmSound.Source = CommunityToolkit.Maui.Views.MediaSource.FromResource("marugelara.wav");
         }
 
         String selected_depTime = item != null ? item.depTime : string.Empty;
@@ -541,7 +541,7 @@ public partial class MainPage : ContentPage
             minutes = Convert.ToInt32(times[1]);
         }
         // The alarm time is taken as today's date at the scheduled hour and minute.
-        DateTime dateTime = new DateTime(DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day, hours, minutes, 0);
+        DateTime scheduledTime = new DateTime(DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day, hours, minutes, 0);
         // Without orgCountry the alarm is not set and error 117 is shown.
         if (String.IsNullOrEmpty(orgCountry))
         {
@@ -559,13 +559,11 @@ public partial class MainPage : ContentPage
             }
         }
         TimeZoneInfo targetZone = TimeZoneInfo.FindSystemTimeZoneById(ig.countries[myIndex].timezone);
-        DateTime quarterPastFive = dateTime.AddMinutes(-3);
-        string quarterTime = quarterPastFive.Hour.ToString("00") + ":" + quarterPastFive.Minute.ToString("00");
-        DateTime selectedTime = TimeZoneInfo.ConvertTime(DateTime.Now, targetZone);
-        String currentTime = selectedTime.Hour.ToString("00") + ":" + selectedTime.Minute.ToString("00");
+        DateTime alarmTime = scheduledTime.AddMinutes(-3);
+        DateTime countryNow = TimeZoneInfo.ConvertTime(DateTime.Now, targetZone);
         // waitSeconds runs from the country's current time to three minutes before the scheduled
         // time; a train due within three minutes rings at once.
-        double waitSeconds = quarterPastFive.TimeOfDay.Subtract(selectedTime.TimeOfDay).TotalSeconds;
+        double waitSeconds = alarmTime.TimeOfDay.Subtract(countryNow.TimeOfDay).TotalSeconds;
 
         waitSeconds = Math.Max(waitSeconds, 0);
         hlAlarm.Focus();
@@ -582,7 +580,7 @@ public partial class MainPage : ContentPage
                 }
                 else
                 {
-                    playAudioAndIOS(myme);
+                    playAudioAndIOS(alarmSound);
                 }
 
             });
@@ -600,7 +598,7 @@ public partial class MainPage : ContentPage
         int position1 = 0;
         int minutes = 0;
         int hours = 0;
-        CommunityToolkit.Maui.Views.MediaElement myme = new CommunityToolkit.Maui.Views.MediaElement();
+        CommunityToolkit.Maui.Views.MediaElement alarmSound = new CommunityToolkit.Maui.Views.MediaElement();
         arrivals item = ib.BindingContext as arrivals;
         string mediaPath = string.Empty;
         if (DeviceInfo.Platform == DevicePlatform.WinUI)
@@ -616,7 +614,7 @@ public partial class MainPage : ContentPage
         }
         else
         {
-            myme.Source = CommunityToolkit.Maui.Views.MediaSource.FromResource("subramanyam.wav");
+            alarmSound.Source = CommunityToolkit.Maui.Views.MediaSource.FromResource("subramanyam.wav");
         }
 
         String selected_arrTime = item != null ? item.arrivalTime : string.Empty;
@@ -642,7 +640,7 @@ public partial class MainPage : ContentPage
             hours = Convert.ToInt32(times[0]);
             minutes = Convert.ToInt32(times[1]);
         }
-        DateTime dateTime = new DateTime(DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day, hours, minutes, 0);
+        DateTime scheduledTime = new DateTime(DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day, hours, minutes, 0);
         // Without orgCountry the alarm is not set and error 118 is shown.
         if (String.IsNullOrEmpty(orgCountry))
         {
@@ -660,12 +658,10 @@ public partial class MainPage : ContentPage
             }
         }
         TimeZoneInfo targetZone = TimeZoneInfo.FindSystemTimeZoneById(ig.countries[myIndex].timezone);
-        DateTime quarterPastFive = dateTime.AddMinutes(-3);
-        string quarterTime = quarterPastFive.Hour.ToString("00") + ":" + quarterPastFive.Minute.ToString("00");
-        DateTime selectedTime = TimeZoneInfo.ConvertTime(DateTime.Now, targetZone);
-        String currentTime = selectedTime.Hour.ToString("00") + ":" + selectedTime.Minute.ToString("00");
+        DateTime alarmTime = scheduledTime.AddMinutes(-3);
+        DateTime countryNow = TimeZoneInfo.ConvertTime(DateTime.Now, targetZone);
         // As for departures, the wait ends three minutes before the scheduled arrival.
-        double waitSeconds = quarterPastFive.TimeOfDay.Subtract(selectedTime.TimeOfDay).TotalSeconds;
+        double waitSeconds = alarmTime.TimeOfDay.Subtract(countryNow.TimeOfDay).TotalSeconds;
 
         waitSeconds = Math.Max(waitSeconds, 0);
 
@@ -681,7 +677,7 @@ public partial class MainPage : ContentPage
                 }
                 else
                 {
-                    playAudioAndIOS(myme);
+                    playAudioAndIOS(alarmSound);
                 }
             });
         });
