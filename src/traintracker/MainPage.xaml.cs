@@ -361,12 +361,12 @@ public partial class MainPage : ContentPage
         // countryCode, not countryName. "Lyon-XX" searches "Lyon" in XX. "Aix-en-Provence"
         // searches "Aix-en" with country "Provence". A trailing hyphen, as in "Lyon-", leaves the
         // country empty, so the unfiltered query runs with prefix "Lyon".
-        string strCountry = searchText.Contains("-") == true ? searchText.Substring(0, searchText.LastIndexOf("-")) : searchText;
-        string strCountry1 = searchText.Contains("-") == true ? searchText.Substring(searchText.LastIndexOf("-") + 1) : string.Empty;
+        string stationPrefix = searchText.Contains("-") ? searchText.Substring(0, searchText.LastIndexOf("-")) : searchText;
+        string countryCode = searchText.Contains("-") ? searchText.Substring(searchText.LastIndexOf("-") + 1) : string.Empty;
 
         string query = string.Empty;
 
-        if (!string.IsNullOrEmpty(strCountry1))
+        if (!string.IsNullOrEmpty(countryCode))
         {
             // The typed text is passed as a parameter, not placed in the SQL text. It still acts
             // as a LIKE prefix, so '%' or '_' typed by the user work as wildcards.
@@ -393,12 +393,12 @@ public partial class MainPage : ContentPage
 
             using (var command = new SqlCommand(query, Conn))
             {
-                command.Parameters.AddWithValue("@station", strCountry);
+                command.Parameters.AddWithValue("@station", stationPrefix);
                 // @country is added only when the filtered query above is in use, keeping
                 // parameters and placeholders in step.
-                if (!string.IsNullOrEmpty(strCountry1))
+                if (!string.IsNullOrEmpty(countryCode))
                 {
-                    command.Parameters.AddWithValue("@country", strCountry1);
+                    command.Parameters.AddWithValue("@country", countryCode);
                 }
 
                 using (var reader = await command.ExecuteReaderAsync())
