@@ -40,17 +40,17 @@ public partial class MainPage : ContentPage
         arrinfo = new List<arrivals>();
         DateTime currenttime = DateTime.Now;
 
-            string fromCrs = string.Empty;
+            string fromStationName = string.Empty;
             if (String.IsNullOrEmpty(fromStn))
             {
-                fromCrs = tbFromTown.Text;
+                fromStationName = tbFromTown.Text;
             }
             else
             {
                 // fromStn holds a name and a code joined by hyphens; everything before the last
                 // hyphen is the name, so "A-B-C" gives "A-B" and hyphenated names stay whole.
                 position1 = fromStn.LastIndexOf("-");
-                fromCrs = fromStn.Substring(0, position1);
+                fromStationName = fromStn.Substring(0, position1);
             }
             // A new SqlConnection always starts closed, so setConnection runs on every call and
             // each board refresh opens its own connection.
@@ -68,23 +68,23 @@ public partial class MainPage : ContentPage
                 }
             }
 
-            String toStationCode = String.Empty, toStationName = string.Empty;
+            String uic = String.Empty;
 
-                String fromStationCode = String.Empty, fromStationName = string.Empty;
-                // This repeats the name extraction above with the same result; fromCrs ends up as
+                String fromStationCode = String.Empty;
+                // This repeats the name extraction above with the same result; fromStationName ends up as
                 // the station name used in the query.
                 if (String.IsNullOrEmpty(fromStn))
                 {
-                    fromCrs = String.IsNullOrEmpty(fromCrs) == false ? fromCrs : string.Empty;
+                    fromStationName = !String.IsNullOrEmpty(fromStationName) ? fromStationName : string.Empty;
                 }
                 else
                 {
                     position1 = fromStn.LastIndexOf("-");
-                    fromCrs = fromStn.Substring(0, position1);
+                    fromStationName = fromStn.Substring(0, position1);
                 }
 
         // Only stations with a non-empty UK code qualify, and only the first matching row is read;
-        // its first column is the board code and the second is kept in toStationCode.
+        // its first column is the board code and the second is kept in uic.
         query = "select ukStationCode, uic from stations where StationName=@stationName and ukstationCode is not null and ukstationCode <> ''";
    
         Boolean bError = false;
@@ -93,7 +93,7 @@ public partial class MainPage : ContentPage
                 sqlCommand = new SqlCommand(query, Conn);
                 // The name is passed as a parameter rather than spliced into the SQL text; a null
                 // name is sent as an empty string, which matches no station.
-                sqlCommand.Parameters.AddWithValue("@stationName", fromCrs ?? string.Empty);
+                sqlCommand.Parameters.AddWithValue("@stationName", fromStationName ?? string.Empty);
                 sqlReader = sqlCommand.ExecuteReader();
                 if (sqlReader != null)
                 {
@@ -103,11 +103,11 @@ public partial class MainPage : ContentPage
                         fromStationCode = sqlReader[0] != System.DBNull.Value ? sqlReader[0].ToString() : string.Empty;
                         if (sqlReader[1] != System.DBNull.Value)
                         {
-                            toStationCode = sqlReader[1] != System.DBNull.Value ? sqlReader[1].ToString() : string.Empty;
+                            uic = sqlReader[1] != System.DBNull.Value ? sqlReader[1].ToString() : string.Empty;
                         }
                         else
                         {
-                            toStationCode = string.Empty;
+                            uic = string.Empty;
                         }
                     }
                     else
