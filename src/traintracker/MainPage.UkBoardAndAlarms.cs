@@ -191,7 +191,6 @@ public partial class MainPage : ContentPage
 
         // Element lookups only match when the namespace is the exact one used in the response;
         // several of these names point at the same URI and are only separate labels.
-        XNamespace transxchange = @"http://thalesgroup.com/RTTI/2021-11-01/ldb/types";
         XNamespace types = @"http://thalesgroup.com/RTTI/2015-11-27/ldb/types";
         XNamespace types2021 = @"http://thalesgroup.com/RTTI/2021-11-01/ldb/types";
         XNamespace location = @"http://thalesgroup.com/RTTI/2015-11-27/ldb/types";
@@ -207,7 +206,7 @@ public partial class MainPage : ContentPage
 
             // Descendants finds service elements at any depth, so the nesting of the response body
             // does not matter.
-            var services = xml.Descendants(transxchange + "service");
+            var services = xml.Descendants(types2021 + "service");
 
             foreach (var service in services)
             {
@@ -237,7 +236,7 @@ public partial class MainPage : ContentPage
                 {
                     // A missing element gives null, which concatenates as empty, so remarks is at
                     // least ":" when neither value is present.
-                    dep.remarks = service.Element(transxchange + "futureDelay")?.Value + ":" + service.Element(types2021 + "futureCancellation")?.Value;
+                    dep.remarks = service.Element(types2021 + "futureDelay")?.Value + ":" + service.Element(types2021 + "futureCancellation")?.Value;
                 }
                 catch
                 {
@@ -289,7 +288,7 @@ public partial class MainPage : ContentPage
 
             var xml = XDocument.Parse(res);
 
-            var arrivalServices = xml.Descendants(transxchange + "service");
+            var arrivalServices = xml.Descendants(types2021 + "service");
 
             foreach (var service in arrivalServices)
             {
