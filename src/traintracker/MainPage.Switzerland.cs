@@ -32,7 +32,7 @@ private async Task<bool> dispSwissDepArr()
         HtmlRemoval hr = new HtmlRemoval();
         string qstr = string.Empty;
         string toCode = string.Empty;
-        string cqstr = string.Empty;
+        string stationQuery = string.Empty;
         string opstr = string.Empty;
         string[] products = { "ice_tgv_rj", "ec_ic", "ir", "re_d", "S/SN/R", "ARZ/EXT" };
         startTime = new time();
@@ -52,19 +52,19 @@ private async Task<bool> dispSwissDepArr()
 
         int displayHour = Convert.ToInt32(startTime.hh);
         int displayMin = Convert.ToInt32(startTime.mm);
-        DateTime tmpDateC = Convert.ToDateTime(ig.getCountryTime("Switzerland"));
-        DateTime tmpDate = new DateTime(DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day, displayHour, displayMin, 0);
-        tmpDateC = tmpDateC.CompareTo(tmpDate) > 0 ? tmpDateC : tmpDate;
+        DateTime boardStart = Convert.ToDateTime(ig.getCountryTime("Switzerland"));
+        DateTime sliderTime = new DateTime(DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day, displayHour, displayMin, 0);
+        boardStart = boardStart.CompareTo(sliderTime) > 0 ? boardStart : sliderTime;
         // The start time put into schdate is the later of the current Swiss time and the slider's
         // hour, as "HH" and "mm".
-        startTime.hh = tmpDateC.Hour.ToString("00");
-        startTime.mm = tmpDateC.Minute.ToString("00");
+        startTime.hh = boardStart.Hour.ToString("00");
+        startTime.mm = boardStart.Minute.ToString("00");
         // schdate ends up as "yyyy-MM-dd HH:mm", the board's start sent as datetime.
         schdate += " " + startTime.hh + ":" + startTime.mm;
         int idx;
         if (String.IsNullOrEmpty(fromStn))
         {
-            cqstr = (string.IsNullOrEmpty(fromStn)) ? string.Empty : fromStn;
+            stationQuery = (string.IsNullOrEmpty(fromStn)) ? string.Empty : fromStn;
         }
         else
         {
@@ -72,7 +72,7 @@ private async Task<bool> dispSwissDepArr()
             // there is no hyphen, idx is -1, Substring throws, and the general catch returns
             // false.
             idx = fromStn.LastIndexOf("-");
-            cqstr = fromStn.Substring(0, idx);
+            stationQuery = fromStn.Substring(0, idx);
         }
         qstr = string.Empty;
         opstr = string.Empty;
@@ -83,13 +83,13 @@ private async Task<bool> dispSwissDepArr()
         {
             // The request asks for 60 entries even though at most 26 are listed, because entries
             // without a platform or departure are skipped.
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url + cqstr + "&limit=60&lang=en&arrdep=dep&datetime=" + Uri.EscapeDataString(schdate));
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url + stationQuery + "&limit=60&lang=en&arrdep=dep&datetime=" + Uri.EscapeDataString(schdate));
             request.Method = "GET";
             request.CookieContainer = _germancookies;
             HttpWebResponse resp = (HttpWebResponse)request.GetResponse();
             using (var reader = new StreamReader(resp.GetResponseStream()))
             {
-                var sVal = reader.ReadToEnd();
+                var json = reader.ReadToEnd();
                 // Dates are read as DateTimeOffset, so the offset sent by the service is kept.
                 var settings = new JsonSerializerSettings
                 {
@@ -97,7 +97,7 @@ private async Task<bool> dispSwissDepArr()
                     DateTimeZoneHandling = DateTimeZoneHandling.Local,
                     DateParseHandling = DateParseHandling.DateTimeOffset
                 };
-                tInformationResult = JsonConvert.DeserializeObject<swissstructures.DepArrRootObject>(sVal, settings);
+                tInformationResult = JsonConvert.DeserializeObject<swissstructures.DepArrRootObject>(json, settings);
 
             }
 
@@ -154,21 +154,21 @@ private async Task<bool> dispSwissDepArr()
 
 
             url = (_configuration?["Swiss:url"] ?? "http://transport.opendata.ch") + "/v1/stationboard?station=";
-            request = (HttpWebRequest)WebRequest.Create(url + cqstr + "&limit=60&lang=en&type=arrival&datetime=" + Uri.EscapeDataString(schdate));
+            request = (HttpWebRequest)WebRequest.Create(url + stationQuery + "&limit=60&lang=en&type=arrival&datetime=" + Uri.EscapeDataString(schdate));
             request.Method = "GET";
             request.CookieContainer = _germancookies;
             resp = (HttpWebResponse)request.GetResponse();
             tInformationResult = new swissstructures.DepArrRootObject();
             using (var reader = new StreamReader(resp.GetResponseStream()))
             {
-                var sVal = reader.ReadToEnd();
+                var json = reader.ReadToEnd();
                 var settings = new JsonSerializerSettings
                 {
                     DateFormatHandling = DateFormatHandling.IsoDateFormat,
                     DateTimeZoneHandling = DateTimeZoneHandling.Local,
                     DateParseHandling = DateParseHandling.DateTimeOffset
                 };
-                tInformationResult = JsonConvert.DeserializeObject<swissstructures.DepArrRootObject>(sVal, settings);
+                tInformationResult = JsonConvert.DeserializeObject<swissstructures.DepArrRootObject>(json, settings);
             };
 
             rVal = (tInformationResult != null && tInformationResult.stationboard != null) ? new List<swissstructures.Stationboard>(tInformationResult.stationboard) : null;
@@ -191,14 +191,14 @@ private async Task<bool> dispSwissDepArr()
                         arrs.arrivalPlatform = rVal[i]?.stop?.platform;
                         if (rVal[i]?.stop?.arrival != null)
                         {
-                            var deptime = rVal[i]?.stop?.arrival ?? Convert.ToDateTime(currentTime);
-                            deptime = TimeZoneInfo.ConvertTime(deptime, TimeZoneInfo.FindSystemTimeZoneById("Central Europe Standard Time"));
-                            arrs.arrivalTime = deptime.Hour.ToString("00") + ":" + deptime.Minute.ToString("00");
+                            var arrtime = rVal[i]?.stop?.arrival ?? Convert.ToDateTime(currentTime);
+                            arrtime = TimeZoneInfo.ConvertTime(arrtime, TimeZoneInfo.FindSystemTimeZoneById("Central Europe Standard Time"));
+                            arrs.arrivalTime = arrtime.Hour.ToString("00") + ":" + arrtime.Minute.ToString("00");
                         }
                         else
                         {
-                            var deptime = (DateTime?)(rVal[i]?.stop?.arrival != null ? Convert.ToDateTime(rVal[i]?.stop?.arrival) : null);
-                            arrs.arrivalTime = (deptime != null) ? deptime.Value.Hour.ToString("00") + ":" + deptime.Value.Minute.ToString("00") : string.Empty;
+                            var arrtime = (DateTime?)(rVal[i]?.stop?.arrival != null ? Convert.ToDateTime(rVal[i]?.stop?.arrival) : null);
+                            arrs.arrivalTime = (arrtime != null) ? arrtime.Value.Hour.ToString("00") + ":" + arrtime.Value.Minute.ToString("00") : string.Empty;
                         }
                         var arrivalTime = rVal[i].stop?.prognosis?.arrival as DateTime?;
                         var departureTime = rVal[i].stop?.prognosis?.departure as DateTime?;
