@@ -736,8 +736,8 @@ public partial class MainPage : ContentPage
             {
                 return;
             }
-            destcunttime = ig.getCountryTime(country);
-            currentTime = System.Convert.ToDateTime(destcunttime);
+            orgCountryTime = ig.getCountryTime(country);
+            currentTime = System.Convert.ToDateTime(orgCountryTime);
             IDispatcherTimer timer;
             timer = Application.Current?.Dispatcher.CreateTimer();
             if (timer != null)

@@ -34,7 +34,7 @@ public partial class MainPage : ContentPage
     public string pSelectedStation;
     public bool hasTrainData = false;
     private time startTime;
-    public string destcunttime;
+    public string orgCountryTime;
     public ObservableCollection<StationNames> stationNames { get; set; }
     public DateTime currentTime;
     public System.Threading.Timer timer;
