@@ -29,12 +29,7 @@ private async Task<bool> dispSwissDepArr()
         depinfo = new List<departures>();
         arrinfo = new List<arrivals>();
         string schdate = dtFromDate.Date.Value.Year.ToString("0000") + "-" + dtFromDate.Date.Value.Month.ToString("00") + "-" + dtFromDate.Date.Value.Day.ToString("00");
-        HtmlRemoval hr = new HtmlRemoval();
-        string qstr = string.Empty;
-        string toCode = string.Empty;
         string stationQuery = string.Empty;
-        string opstr = string.Empty;
-        string[] products = { "ice_tgv_rj", "ec_ic", "ir", "re_d", "S/SN/R", "ARZ/EXT" };
         startTime = new time();
 
         // A slider value of zero or below means midnight. Otherwise the slider gives the hour, and
@@ -74,9 +69,6 @@ private async Task<bool> dispSwissDepArr()
             idx = fromStn.LastIndexOf("-");
             stationQuery = fromStn.Substring(0, idx);
         }
-        qstr = string.Empty;
-        opstr = string.Empty;
-        toCode = string.Empty;
         swissstructures.DepArrRootObject tInformationResult = new swissstructures.DepArrRootObject();
         string url = (_configuration?["Swiss:url"] ?? "http://transport.opendata.ch") + "/v1/stationboard?station=";
         try
@@ -131,7 +123,7 @@ private async Task<bool> dispSwissDepArr()
                                 // are dropped.
                                 deps.layover = difference.Hours.ToString("00") + ":" + difference.Minutes.ToString("00");
                             }
-                            var deptime = rVal[i]?.stop?.departure ?? Convert.ToDateTime(currentTime);
+                            var deptime = rVal[i]?.stop?.departure ?? currentTime;
                             // Times are shown in Central European time whatever the device's own
                             // zone is.
                             deptime = TimeZoneInfo.ConvertTime(deptime, TimeZoneInfo.FindSystemTimeZoneById("Central Europe Standard Time"));
@@ -191,7 +183,7 @@ private async Task<bool> dispSwissDepArr()
                         arrs.arrivalPlatform = rVal[i]?.stop?.platform;
                         if (rVal[i]?.stop?.arrival != null)
                         {
-                            var arrtime = rVal[i]?.stop?.arrival ?? Convert.ToDateTime(currentTime);
+                            var arrtime = rVal[i]?.stop?.arrival ?? currentTime;
                             arrtime = TimeZoneInfo.ConvertTime(arrtime, TimeZoneInfo.FindSystemTimeZoneById("Central Europe Standard Time"));
                             arrs.arrivalTime = arrtime.Hour.ToString("00") + ":" + arrtime.Minute.ToString("00");
                         }
@@ -229,16 +221,13 @@ private async Task<bool> dispSwissDepArr()
             // return false.
             if (e.Status == WebExceptionStatus.ProtocolError)
             {
-                var errorResponse = e.Response as HttpWebResponse;
-                var status = errorResponse?.StatusCode;
                 return false;
 
             }
             return false;
         }
-        catch (Exception e)
+        catch
         {
-            var err = e.Message;
             return false;
         }
         displayDayThought();

@@ -122,9 +122,8 @@ public partial class MainPage : ContentPage
                     bError = true;
                 }
             }
-            catch (Exception e)
+            catch
             {
-                String error = e.Message;
                 bError = true;
             }
             finally
@@ -274,11 +273,10 @@ public partial class MainPage : ContentPage
             lvTrainViewDepart.ItemsSource = depinfo;
 
         }
-        catch (Exception e)
+        catch
         {
             // Any failure in the departure request or parse stops before the arrival board is
             // requested.
-            String error = e.Message;
             return false;
         }
 
@@ -316,9 +314,8 @@ public partial class MainPage : ContentPage
             lvTrainViewArrive.ItemsSource = null;
             lvTrainViewArrive.ItemsSource = arrinfo;
         }
-        catch (Exception e)
+        catch
         {
-            String error = e.Message;
             return false;
         }
 
@@ -523,7 +520,7 @@ public partial class MainPage : ContentPage
         }
         // Strings longer than five characters are parsed as full date/times; shorter ones are read
         // as "HH:mm", so "14:07" gives hours 14 and minutes 7.
-        if (selected_depTime.ToString().Length > 5)
+        if (selected_depTime.Length > 5)
         {
             DateTime dt = Convert.ToDateTime(selected_depTime);
             hours = dt.Hour;
@@ -623,7 +620,7 @@ public partial class MainPage : ContentPage
         }
         // Same parsing rule as for departures: over five characters is a full date/time, otherwise
         // "HH:mm".
-        if (selected_arrTime.ToString().Length > 5)
+        if (selected_arrTime.Length > 5)
         {
             DateTime dt = Convert.ToDateTime(selected_arrTime);
             hours = dt.Hour;
@@ -696,9 +693,8 @@ public partial class MainPage : ContentPage
                 lbAlarmMedia.Play();
             
         }
-        catch (Exception e)
+        catch
         {
-            string result = e.Message;
         }
     }
 
@@ -719,9 +715,8 @@ public partial class MainPage : ContentPage
                 }
             }
         }
-        catch (Exception e)
+        catch
         {
-            string result = e.Message;
         }
     }
     /// <summary>
@@ -909,9 +904,8 @@ public partial class MainPage : ContentPage
             { "exit_method", "user_killed_app" }
         });
         }
-        catch (Exception e)
+        catch
         {
-            string error = e.Message;
         }
     }
 }

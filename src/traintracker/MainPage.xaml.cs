@@ -87,7 +87,7 @@ public partial class MainPage : ContentPage
             dtFromDate.MinimumDate = DateTime.Today;
 
             // Hour runs from 0 to 23, so from 21:00 onward tomorrow can also be picked.
-            if (Convert.ToInt32(DateTime.Now.Hour.ToString()) > 20)
+            if (DateTime.Now.Hour > 20)
             {
                 dtFromDate.MaximumDate = DateTime.Today.AddDays(1.0);
             }
@@ -98,7 +98,7 @@ public partial class MainPage : ContentPage
 
             if (_configuration != null)
             {
-                connString = _configuration["euroTrainsSQL"]?.ToString() ?? string.Empty; 
+                connString = _configuration["euroTrainsSQL"] ?? string.Empty; 
             }
             else
             {
@@ -141,9 +141,8 @@ public partial class MainPage : ContentPage
 
             }
         }
-        catch (Exception exc)
+        catch
         {
-            var str = exc.Message;
         }
     }
 
@@ -283,25 +282,17 @@ public partial class MainPage : ContentPage
 
     public bool setConnection()
     {
-        string strWeb = string.Empty;
-        string strPassword = string.Empty;
         string strConnection = string.Empty;
-        string strUser = string.Empty;
-        string strDB = string.Empty;
         try
         {
-            strWeb = (_configuration == null) ? string.Empty : _configuration["euroTrainsDB"];
-            strUser = (_configuration == null) ? string.Empty : _configuration["sqlUserName"];
-            strPassword = (_configuration == null) ? string.Empty: _configuration["sqlPassWord"];
             strConnection = (_configuration == null) ? string.Empty : _configuration["euroTrainsSQL"];
 
             Conn = new SqlConnection(strConnection);
             
             Conn.Open();
         }
-        catch (Exception exc)
+        catch
         {
-            var str = exc.Message;
             Conn = null;
             return false;
         }
@@ -327,9 +318,8 @@ public partial class MainPage : ContentPage
         {
             await GetPlacesPredictionsAsync(e.NewTextValue);
         }
-        catch (Exception exc)
+        catch
         {
-            var str = exc.Message;
             lvTownNames.IsVisible = false;
         }
     }
@@ -356,7 +346,7 @@ public partial class MainPage : ContentPage
         List<StationNames> sortedStations;
 
         string str = _configuration != null ? _configuration["euroTrainsSQL"] : string.Empty;
-        connString = str != null ? str.ToString() : string.Empty;
+        connString = str ?? string.Empty;
         // Only the text after the last hyphen is taken as the country, and it is matched against
         // countryCode, not countryName. "Lyon-XX" searches "Lyon" in XX. "Aix-en-Provence"
         // searches "Aix-en" with country "Provence". A trailing hyphen, as in "Lyon-", leaves the
@@ -452,9 +442,8 @@ public partial class MainPage : ContentPage
                 }
             }
         }
-        catch (Exception exc)
+        catch
         {
-            var msg = exc.Message;
             lvTownNames.IsVisible = false;
             tbFromTown.Text = string.Empty;
             tbFromTown.Focus();
@@ -499,9 +488,8 @@ public partial class MainPage : ContentPage
             enableControls();
             getDAInfo();
         }
-        catch (Exception exc)
+        catch
         {
-            var str = exc.Message;
         }
     }
 
@@ -537,9 +525,8 @@ public partial class MainPage : ContentPage
             getDAInfo();
 
         }
-        catch (Exception ex)
+        catch
         {
-            var stt= ex.Message;
         }
     }
     protected void OnExitClicked(object sender, EventArgs e)
@@ -574,9 +561,8 @@ public partial class MainPage : ContentPage
         {
             await displaySchedules();  //get departures and arrivals
         }
-        catch (Exception exc)
+        catch
         {
-            var str = exc.Message;
         }
         finally
         {
@@ -656,7 +642,6 @@ public partial class MainPage : ContentPage
     public int getStation(string station)
     {
         int iResult = 1;
-        string strStation = string.Empty;
         try
         {
             if (Conn == null)
@@ -673,11 +658,10 @@ public partial class MainPage : ContentPage
                 iResult = 1;
             }
         }
-        catch (Exception exc)
+        catch
         {
             // The result is -1 when the query throws, otherwise 1.
             iResult = -1;
-            var str = exc.Message;
         }
         finally
         {
