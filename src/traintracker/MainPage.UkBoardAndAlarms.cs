@@ -34,7 +34,7 @@ public partial class MainPage : ContentPage
 {
     public async Task<bool> dispUKDepArr()
     {
-        var position1 = 0;
+        var hyphenPos = 0;
         await Task.Delay(100);
         depinfo = new List<departures>();
         arrinfo = new List<arrivals>();
@@ -49,8 +49,8 @@ public partial class MainPage : ContentPage
             {
                 // fromStn holds a name and a code joined by hyphens; everything before the last
                 // hyphen is the name, so "A-B-C" gives "A-B" and hyphenated names stay whole.
-                position1 = fromStn.LastIndexOf("-");
-                fromStationName = fromStn.Substring(0, position1);
+                hyphenPos = fromStn.LastIndexOf("-");
+                fromStationName = fromStn.Substring(0, hyphenPos);
             }
             // A new SqlConnection always starts closed, so setConnection runs on every call and
             // each board refresh opens its own connection.
@@ -79,8 +79,8 @@ public partial class MainPage : ContentPage
                 }
                 else
                 {
-                    position1 = fromStn.LastIndexOf("-");
-                    fromStationName = fromStn.Substring(0, position1);
+                    hyphenPos = fromStn.LastIndexOf("-");
+                    fromStationName = fromStn.Substring(0, hyphenPos);
                 }
 
         // Only stations with a non-empty UK code qualify, and only the first matching row is read;
@@ -489,7 +489,7 @@ public partial class MainPage : ContentPage
     protected void depAlarmClicked(object sender, EventArgs e)
     {
         ImageButton ib = (ImageButton)sender;
-        int position1 = 0;
+        int binPos = 0;
         int minutes = 0;
         int hours = 0;
         CommunityToolkit.Maui.Views.MediaElement alarmSound = new CommunityToolkit.Maui.Views.MediaElement();
@@ -500,10 +500,10 @@ public partial class MainPage : ContentPage
         if (DeviceInfo.Platform == DevicePlatform.WinUI)
         {
             mediaPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".");
-            position1 = mediaPath.IndexOf("bin");
-            if (position1 > 0)
+            binPos = mediaPath.IndexOf("bin");
+            if (binPos > 0)
             {
-                mediaPath = mediaPath.Substring(0, position1);
+                mediaPath = mediaPath.Substring(0, binPos);
                 mediaPath = mediaPath.Replace("\\", "/");
                 mediaPath = mediaPath + "Resources/Raw/marugelara.wav";
             }
@@ -591,7 +591,7 @@ public partial class MainPage : ContentPage
     {
 
         ImageButton ib = (ImageButton)sender;
-        int position1 = 0;
+        int binPos = 0;
         int minutes = 0;
         int hours = 0;
         CommunityToolkit.Maui.Views.MediaElement alarmSound = new CommunityToolkit.Maui.Views.MediaElement();
@@ -600,10 +600,10 @@ public partial class MainPage : ContentPage
         if (DeviceInfo.Platform == DevicePlatform.WinUI)
         {
             mediaPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".");
-            position1 = mediaPath.IndexOf("bin");
-            if (position1 > 0)
+            binPos = mediaPath.IndexOf("bin");
+            if (binPos > 0)
             {
-                mediaPath = mediaPath.Substring(0, position1);
+                mediaPath = mediaPath.Substring(0, binPos);
                 mediaPath = mediaPath.Replace("\\", "/");
                 mediaPath = mediaPath + "Resources/Raw/subramanyam.wav";
             }
@@ -876,9 +876,9 @@ public partial class MainPage : ContentPage
     /// Accepts a server certificate only when both certificate and chain are present and there are
     /// no policy errors.
     /// </summary>
-    public static bool ValidateCertificate(object sender, X509Certificate certification, X509Chain chain, SslPolicyErrors sslPolicyErrors)
+    public static bool ValidateCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
     {
-        if (certification == null)
+        if (certificate == null)
         {
             return false;
         }
