@@ -94,27 +94,27 @@ private async Task<bool> dispSwissDepArr()
             }
 
             depinfo = new List<departures>();
-            var rVal = (tInformationResult != null && tInformationResult.stationboard != null) ? new List<swissstructures.Stationboard>(tInformationResult.stationboard) : null;
+            var entries = (tInformationResult != null && tInformationResult.stationboard != null) ? new List<swissstructures.Stationboard>(tInformationResult.stationboard) : null;
             int cntr = 0;
-            if (rVal != null)
+            if (entries != null)
             {
-                for (int i = 0; i < rVal.Count; i++)
+                for (int i = 0; i < entries.Count; i++)
                 {
                     departures deps = new departures();
                     // A departure is listed only if it has a scheduled departure and a non-empty
                     // platform.
-                    if (rVal[i] != null && rVal[i].stop?.departure != null)
+                    if (entries[i] != null && entries[i].stop?.departure != null)
                     {
-                        if (!string.IsNullOrEmpty(rVal[i]?.stop?.platform))
+                        if (!string.IsNullOrEmpty(entries[i]?.stop?.platform))
                         {
-                            deps.desStation = rVal[i].to;
-                            deps.depPlatform = rVal[i]?.stop?.platform;
-                            deps.trainNumber = rVal[i].name;
+                            deps.desStation = entries[i].to;
+                            deps.depPlatform = entries[i]?.stop?.platform;
+                            deps.trainNumber = entries[i].name;
 
                             // The "as DateTime?" cast gives null when the prognosis value is not a
                             // DateTime, and in that case the layover stays unset.
-                            var arrivalTime = rVal[i].stop?.prognosis?.arrival as DateTime?;
-                            var departureTime = rVal[i].stop?.prognosis?.departure;
+                            var arrivalTime = entries[i].stop?.prognosis?.arrival as DateTime?;
+                            var departureTime = entries[i].stop?.prognosis?.departure;
                             if (arrivalTime != null && departureTime != null)
                             {
                                 TimeSpan difference = departureTime.Value.Subtract((DateTime)arrivalTime);
@@ -123,7 +123,7 @@ private async Task<bool> dispSwissDepArr()
                                 // are dropped.
                                 deps.layover = difference.Hours.ToString("00") + ":" + difference.Minutes.ToString("00");
                             }
-                            var deptime = rVal[i]?.stop?.departure ?? currentTime;
+                            var deptime = entries[i]?.stop?.departure ?? currentTime;
                             // Times are shown in Central European time whatever the device's own
                             // zone is.
                             deptime = TimeZoneInfo.ConvertTime(deptime, TimeZoneInfo.FindSystemTimeZoneById("Central Europe Standard Time"));
@@ -163,43 +163,43 @@ private async Task<bool> dispSwissDepArr()
                 tInformationResult = JsonConvert.DeserializeObject<swissstructures.DepArrRootObject>(json, settings);
             };
 
-            rVal = (tInformationResult != null && tInformationResult.stationboard != null) ? new List<swissstructures.Stationboard>(tInformationResult.stationboard) : null;
+            entries = (tInformationResult != null && tInformationResult.stationboard != null) ? new List<swissstructures.Stationboard>(tInformationResult.stationboard) : null;
             cntr = 0;
-            if (rVal != null)
+            if (entries != null)
             {
-                for (int i = 0; i < rVal.Count; i++)
+                for (int i = 0; i < entries.Count; i++)
                 {
 
                     // The arrival board is filtered on stop.arrival, and its value is shown as the
                     // arrival time.
-                    if (rVal[i]?.stop?.arrival == null)
+                    if (entries[i]?.stop?.arrival == null)
                         continue;
-                    if (!string.IsNullOrEmpty(rVal[i]?.stop?.platform))
+                    if (!string.IsNullOrEmpty(entries[i]?.stop?.platform))
                     {
                         arrivals arrs = new arrivals();
 
-                        arrs.desStation = rVal[i].to;
-                        arrs.originStation = (rVal[i]?.stop?.location?.name == null) ? String.Empty : (string)rVal[i]?.stop?.location?.name;
-                        arrs.arrivalPlatform = rVal[i]?.stop?.platform;
-                        if (rVal[i]?.stop?.arrival != null)
+                        arrs.desStation = entries[i].to;
+                        arrs.originStation = (entries[i]?.stop?.location?.name == null) ? String.Empty : (string)entries[i]?.stop?.location?.name;
+                        arrs.arrivalPlatform = entries[i]?.stop?.platform;
+                        if (entries[i]?.stop?.arrival != null)
                         {
-                            var arrtime = rVal[i]?.stop?.arrival ?? currentTime;
+                            var arrtime = entries[i]?.stop?.arrival ?? currentTime;
                             arrtime = TimeZoneInfo.ConvertTime(arrtime, TimeZoneInfo.FindSystemTimeZoneById("Central Europe Standard Time"));
                             arrs.arrivalTime = arrtime.Hour.ToString("00") + ":" + arrtime.Minute.ToString("00");
                         }
                         else
                         {
-                            var arrtime = (DateTime?)(rVal[i]?.stop?.arrival != null ? Convert.ToDateTime(rVal[i]?.stop?.arrival) : null);
+                            var arrtime = (DateTime?)(entries[i]?.stop?.arrival != null ? Convert.ToDateTime(entries[i]?.stop?.arrival) : null);
                             arrs.arrivalTime = (arrtime != null) ? arrtime.Value.Hour.ToString("00") + ":" + arrtime.Value.Minute.ToString("00") : string.Empty;
                         }
-                        var arrivalTime = rVal[i].stop?.prognosis?.arrival as DateTime?;
-                        var departureTime = rVal[i].stop?.prognosis?.departure as DateTime?;
+                        var arrivalTime = entries[i].stop?.prognosis?.arrival as DateTime?;
+                        var departureTime = entries[i].stop?.prognosis?.departure as DateTime?;
                         if (arrivalTime != null && departureTime != null)
                         {
                             TimeSpan difference = departureTime.Value.Subtract((DateTime)arrivalTime);
                             arrs.layover = difference.Hours.ToString("00") + ":" + difference.Minutes.ToString("00");
                         }
-                        arrs.trainNumber = rVal[i]?.name;
+                        arrs.trainNumber = entries[i]?.name;
                         arrinfo.Add(arrs);
                         // As for departures, the loop stops after the 26th arrival has been added.
                         cntr++;
