@@ -63,7 +63,7 @@ namespace traintracker
         }
 
         IConfiguration config;
-        APIClient aPIClient;
+        APIClient apiClient;
         string prop_kuzzel;
         string? kuzzel_url;
         string? sncf_url;
@@ -85,7 +85,7 @@ namespace traintracker
         {
             this.config = config;
 
-            aPIClient = new APIClient(config);
+            apiClient = new APIClient(config);
 
             // Each setting falls back to a fixed URL when its key is absent from the bundled
             // configuration.
@@ -157,9 +157,9 @@ namespace traintracker
                 using (var reader = new StreamReader(content))
                 {
                     var strContent = reader.ReadToEnd();
-                    dynamic stuff = Newtonsoft.Json.JsonConvert.DeserializeObject(strContent);
+                    dynamic geocode = Newtonsoft.Json.JsonConvert.DeserializeObject(strContent);
 
-                    string status_code = stuff.status;//retrieve status code
+                    string status_code = geocode.status;//retrieve status code
                     // Any status other than OK is only logged and RegionLabel keeps its previous
                     // text.
                     if (status_code != "OK")
@@ -169,8 +169,8 @@ namespace traintracker
                     {
                         // With status OK the first result is read; the JSON double is narrowed to
                         // float here.
-                        float latitude = stuff.results[0].geometry.location.lat;
-                        float longitude = stuff.results[0].geometry.location.lng;
+                        float latitude = geocode.results[0].geometry.location.lat;
+                        float longitude = geocode.results[0].geometry.location.lng;
 
                         foreach (var arrRegion in arrRegionsLatLong)
                         {
