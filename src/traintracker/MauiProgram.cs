@@ -79,7 +79,7 @@ public static class MauiProgram
                             var firebaseAnalytics = Firebase.Analytics.FirebaseAnalytics.GetInstance(activity);
                         firebaseAnalytics?.SetSessionTimeoutDuration(1000);
                         }
-                        catch (Exception ex)
+                        catch (Exception)
                         {
                             // Safely handle potentially invalid calls if the native library isn't linked or configured
                         }
@@ -97,7 +97,7 @@ public static class MauiProgram
         // Register a handler customizer for Toolbar
         Microsoft.Maui.Handlers.ToolbarHandler.Mapper.AppendToMapping("CustomToolbarNoMargin", (handler, view) =>
         {
-            var platformView = (AndroidX.AppCompat.Widget.Toolbar)handler.PlatformView;
+            var platformView = handler.PlatformView;
             // Force padding to 0
             platformView.ContentInsetStartWithNavigation = 0;
             platformView.SetContentInsetsAbsolute(0, 0);
