@@ -112,8 +112,7 @@ partial class MainPageViewModel : ObservableObject, INotifyPropertyChanged
             }
         }
 
-        DataView dvTrains = dtTrains.AsDataView();
-        return dvTrains;
+        return dtTrains.AsDataView();
     }
 
     public async Task<string> TrainTimeLookUp(TrainTimeTableRequest request, string serverName)
@@ -176,9 +175,9 @@ partial class MainPageViewModel : ObservableObject, INotifyPropertyChanged
         try
         {
             Helpers.StatusLogger.getInstance().LogAppend($"\n▶️ REQUEST: {_lastAPIUrl}", ref _debugLogRequestsAndResponses);
-            var stringChecklog = $"Request to {_lastAPIUrl} | Request Object: {JsonSerializer.Serialize(requestObj)}";
+            var requestLog = $"Request to {_lastAPIUrl} | Request Object: {JsonSerializer.Serialize(requestObj)}";
             Helpers.StatusLogger.getInstance().LogAppend($"    BODY: {JsonSerializer.Serialize(requestObj)}", ref _debugLogRequestsAndResponses);
-            Helpers.Logger.Log(stringChecklog);
+            Helpers.Logger.Log(requestLog);
 
             var json = JsonSerializer.Serialize(requestObj);
             var client = Helpers.RestEaseApiClient.CreateClient(!strictSSL);
