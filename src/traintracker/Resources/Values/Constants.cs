@@ -90,7 +90,7 @@ public static class Constants
     }
     public static string DecodeSimpleEncryption(string encrypted)
     {
-        if (encrypted == null || encrypted == "" || encrypted.StartsWith("Trap ") == false)
+        if (encrypted == null || encrypted == "" || !encrypted.StartsWith("Trap "))
             return "";
         string[] parts = encrypted.Split(' ');
         if (parts.Length < 2)
