@@ -53,9 +53,8 @@ public partial class MainPage : ContentPage
                 arrinfo.Add(arr);
             }
         }
-        catch (Exception e)
+        catch (Exception)
         {
-            String error = e.Message;
             return false;
         }
 

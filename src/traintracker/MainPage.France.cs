@@ -92,11 +92,10 @@ public partial class MainPage : ContentPage
                 found = true;
             }
         }
-        catch (Exception e)
+        catch (Exception)
         {
             // An unknown stop id or a server fault arrives here as a WebException, a malformed
             // answer as a JsonException.
-            var err = e.Message;
             found = false;
         }
 

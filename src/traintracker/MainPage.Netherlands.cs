@@ -40,9 +40,8 @@ public partial class MainPage : ContentPage
                 uicCode = sqlReader[0].ToString().Trim();
             }
         }
-        catch (Exception e)
+        catch (Exception)
         {
-            String error = e.Message;
         }
         finally
         {
@@ -96,9 +95,8 @@ public partial class MainPage : ContentPage
                 arrinfo.Add(arr);
             }
         }
-        catch (Exception e)
+        catch (Exception)
         {
-            String error = e.Message;
             return false;
         }
 
