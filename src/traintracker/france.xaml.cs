@@ -19,14 +19,6 @@ public partial class france : ContentPage
 
     private void ListView_OnItemTapped(object sender, ItemTappedEventArgs e)
     {
-        try
-        {
-            var index = e.ItemIndex;
-        }
-        catch (Exception ex)
-        {
-            var index1 = ex.Message;
-        }
     }
 
     protected async void onReturnClicked(System.Object sender, System.EventArgs e)
