@@ -69,7 +69,7 @@ public partial class belgium : ContentPage
     public async Task ShowMessage(string message)
     {
         // Define the duration of the toast
-        var cancellationToken = new CancellationTokenSource();
+        var cancellationTokenSource = new CancellationTokenSource();
         var toastDuration = ToastDuration.Long;  // Duration of the toast
         var fontSize = 20.0;
 
@@ -77,6 +77,6 @@ public partial class belgium : ContentPage
         var toast = Toast.Make(message, toastDuration, fontSize);
 
         // Await the showing of the toast
-        await toast.Show(cancellationToken.Token);
+        await toast.Show(cancellationTokenSource.Token);
     }
 }
