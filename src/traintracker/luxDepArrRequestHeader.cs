@@ -85,11 +85,11 @@ namespace traintracker
             /// No argument is checked; empty strings are stored as given, which the table relies on
             /// for stations without identifiers.
             /// </summary>
-            public LuxStations(string sn,  string sid, string req)
+            public LuxStations(string name,  string id, string journeyStopsSid)
             {
-                this.stationName = sn;
-                this.stationId = sid;
-                this.REQ0JourneyStopsSID = req;
+                this.stationName = name;
+                this.stationId = id;
+                this.REQ0JourneyStopsSID = journeyStopsSid;
             }
         }    
 
