@@ -13,7 +13,7 @@ public interface IBaseNsApi
 
     // No leading '/', so a base URL that carries a path keeps it.
     [Get("reisinformatie-api/api/v2/departures")]
-    Task<nsDepaarture.nsDepartureRoot> GetDepartures([Query("uicCode")] string uicCode);
+    Task<nsDeparture.nsDepartureRoot> GetDepartures([Query("uicCode")] string uicCode);
 
     [Get("reisinformatie-api/api/v2/arrivals")]
     Task<nsArrival.nsArrivalRoot> GetArrivals([Query("uicCode")] string uicCode);

@@ -22,7 +22,7 @@ public partial class MainPage : ContentPage
         }
         string station = fromStn.Substring(0, fromStn.LastIndexOf("-")).Trim();
         // The board starts at the current Austrian time, whatever the device's zone.
-        DateTime austriaNow = DateTime.ParseExact(ig.getCountryTime("Austria"), "dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+        DateTime austriaNow = DateTime.ParseExact(globals.getCountryTime("Austria"), "dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
         string hhmm = austriaNow.ToString("HH:mm", CultureInfo.InvariantCulture);
         string url = (_configuration?["OBB:url"] ?? "https://fahrplan.oebb.at") + "/bin/stboard.exe/dn?input=" + Uri.EscapeDataString(station) + "&boardType={0}&time="
             + Uri.EscapeDataString(hhmm) + "&maxJourneys=20&outputMode=tickerDataOnly&start=yes&selectDate=today";

@@ -25,7 +25,7 @@ public partial class MainPage : ContentPage
         try
         {
             // Times come as unix seconds; they are shown in Belgian time whatever the device zone.
-            TimeZoneInfo zone = TimeZoneInfo.FindSystemTimeZoneById(ig.countries.First(c => c.country == "Belgium").timezone);
+            TimeZoneInfo zone = TimeZoneInfo.FindSystemTimeZoneById(globals.countries.First(c => c.country == "Belgium").timezone);
             using var http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
             JObject depBoard = JObject.Parse(await http.GetStringAsync(url + "departure"));

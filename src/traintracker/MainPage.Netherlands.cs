@@ -69,10 +69,10 @@ public partial class MainPage : ContentPage
             string nsUrl = _configuration?["NS:url"];
             IBaseNsApi ns = string.IsNullOrEmpty(nsUrl) ? nrClient<IBaseNsApi>.GetClient(apiKey) : nrClient<IBaseNsApi>.GetClient(apiKey, nsUrl);
             // The model times arrive in device time; the board shows them in Dutch time.
-            TimeZoneInfo zone = TimeZoneInfo.FindSystemTimeZoneById(ig.countries.First(c => c.country == "Netherlands").timezone);
+            TimeZoneInfo zone = TimeZoneInfo.FindSystemTimeZoneById(globals.countries.First(c => c.country == "Netherlands").timezone);
 
             var depRoot = await ns.GetDepartures(uicCode);
-            foreach (var d in depRoot?.payload?.departures ?? new List<nsDepaarture.Departure>())
+            foreach (var d in depRoot?.payload?.departures ?? new List<nsDeparture.Departure>())
             {
                 departures dep = new departures();
                 dep.depTime = TimeZoneInfo.ConvertTime(d.plannedDateTime, zone).ToString("HH:mm", CultureInfo.InvariantCulture);

@@ -47,7 +47,7 @@ private async Task<bool> dispSwissDepArr()
 
         int displayHour = Convert.ToInt32(startTime.hh);
         int displayMin = Convert.ToInt32(startTime.mm);
-        DateTime boardStart = Convert.ToDateTime(ig.getCountryTime("Switzerland"));
+        DateTime boardStart = Convert.ToDateTime(globals.getCountryTime("Switzerland"));
         DateTime sliderTime = new DateTime(DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day, displayHour, displayMin, 0);
         boardStart = boardStart.CompareTo(sliderTime) > 0 ? boardStart : sliderTime;
         // The start time put into schdate is the later of the current Swiss time and the slider's

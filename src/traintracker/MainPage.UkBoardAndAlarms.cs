@@ -172,20 +172,20 @@ public partial class MainPage : ContentPage
         int myIndex = 0;
         // This searches the shared countries table for the "UK" entry; finishing the loop without
         // a break leaves myIndex equal to the length, meaning there is no UK entry.
-        for (myIndex = 0; myIndex < ig.countries.GetLength(0); myIndex++)
+        for (myIndex = 0; myIndex < globals.countries.GetLength(0); myIndex++)
         {
-            if ("UK" == ig.countries[myIndex].country.ToUpper())
+            if ("UK" == globals.countries[myIndex].country.ToUpper())
             {
                 break;
             }
         }
-        if (myIndex == ig.countries.GetLength(0))
+        if (myIndex == globals.countries.GetLength(0))
         {
             return false;
         }
         // The timezone string must be an id that FindSystemTimeZoneById knows on the device, or it
         // throws.
-        TimeZoneInfo targetZone = TimeZoneInfo.FindSystemTimeZoneById(ig.countries[myIndex].timezone);
+        TimeZoneInfo targetZone = TimeZoneInfo.FindSystemTimeZoneById(globals.countries[myIndex].timezone);
         DateTime selectedTime = TimeZoneInfo.ConvertTime(currenttime, TimeZoneInfo.Local, targetZone);
 
         // Element lookups only match when the namespace is the exact one used in the response;
@@ -547,14 +547,14 @@ public partial class MainPage : ContentPage
         hsAlarm.IsVisible = true;
         lbAlarmDep.Text = item != null ? item.depTime : string.Empty;
         int myIndex = 0;
-        for (myIndex = 0; myIndex < ig.countries.GetLength(0); myIndex++)
+        for (myIndex = 0; myIndex < globals.countries.GetLength(0); myIndex++)
         {
-            if (orgCountry.ToUpper() == ig.countries[myIndex].country.ToUpper())
+            if (orgCountry.ToUpper() == globals.countries[myIndex].country.ToUpper())
             {
                 break;
             }
         }
-        TimeZoneInfo targetZone = TimeZoneInfo.FindSystemTimeZoneById(ig.countries[myIndex].timezone);
+        TimeZoneInfo targetZone = TimeZoneInfo.FindSystemTimeZoneById(globals.countries[myIndex].timezone);
         DateTime alarmTime = scheduledTime.AddMinutes(-3);
         DateTime countryNow = TimeZoneInfo.ConvertTime(DateTime.Now, targetZone);
         // waitSeconds runs from the country's current time to three minutes before the scheduled
@@ -646,14 +646,14 @@ public partial class MainPage : ContentPage
         hsAlarm.IsVisible = true;
         lbAlarmArr.Text = item != null ? item.arrivalTime : string.Empty;
         int myIndex = 0;
-        for (myIndex = 0; myIndex < ig.countries.GetLength(0); myIndex++)
+        for (myIndex = 0; myIndex < globals.countries.GetLength(0); myIndex++)
         {
-            if (orgCountry.ToUpper() == ig.countries[myIndex].country.ToUpper())
+            if (orgCountry.ToUpper() == globals.countries[myIndex].country.ToUpper())
             {
                 break;
             }
         }
-        TimeZoneInfo targetZone = TimeZoneInfo.FindSystemTimeZoneById(ig.countries[myIndex].timezone);
+        TimeZoneInfo targetZone = TimeZoneInfo.FindSystemTimeZoneById(globals.countries[myIndex].timezone);
         DateTime alarmTime = scheduledTime.AddMinutes(-3);
         DateTime countryNow = TimeZoneInfo.ConvertTime(DateTime.Now, targetZone);
         // As for departures, the wait ends three minutes before the scheduled arrival.
@@ -720,7 +720,7 @@ public partial class MainPage : ContentPage
         }
     }
     /// <summary>
-    /// Shows a running clock for the given country, started from ig.getCountryTime and advanced by
+    /// Shows a running clock for the given country, started from globals.getCountryTime and advanced by
     /// the timer, not read from the device clock.
     /// </summary>
     public void setOrgCountryTime(string country)
@@ -731,7 +731,7 @@ public partial class MainPage : ContentPage
             {
                 return;
             }
-            orgCountryTime = ig.getCountryTime(country);
+            orgCountryTime = globals.getCountryTime(country);
             currentTime = System.Convert.ToDateTime(orgCountryTime);
             IDispatcherTimer timer;
             timer = Application.Current?.Dispatcher.CreateTimer();

@@ -47,7 +47,7 @@ public partial class MainPage : ContentPage
 
     public CookieContainer _germancookies = new CookieContainer();
     public CookieContainer _frenchcookies = new CookieContainer();
-    private Globals ig = new Globals();
+    private Globals globals = new Globals();
     public string stnname;
     public string orgCountry;
     private bool isUpdatingText = false;

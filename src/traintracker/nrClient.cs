@@ -127,7 +127,7 @@ namespace traintracker
     /// Every nested type repeats its nsArrival counterpart but is a distinct class. A Message or
     /// Product from one cannot be assigned to the other.
     /// </summary>
-    public class nsDepaarture
+    public class nsDeparture
     {
         [System.Serializable]
         public class Departure

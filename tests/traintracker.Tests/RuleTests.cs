@@ -41,11 +41,11 @@ public class RuleTests
     [Fact]
     public void CountryTimeIsThatCountrysClockReadableUnderFrench()
     {
-        var ig = new Globals();
+        var globals = new Globals();
         var french = new CultureInfo("fr-FR");
 
-        var london = Convert.ToDateTime(ig.getCountryTime("UK"), french);
-        var zurich = Convert.ToDateTime(ig.getCountryTime("Switzerland"), french);
+        var london = Convert.ToDateTime(globals.getCountryTime("UK"), french);
+        var zurich = Convert.ToDateTime(globals.getCountryTime("Switzerland"), french);
         var expected = TimeZoneInfo.ConvertTime(DateTime.Now, TimeZoneInfo.FindSystemTimeZoneById("Europe/London"));
 
         Assert.InRange((london - expected).TotalSeconds, -5, 5);
