@@ -71,8 +71,8 @@ public partial class MainPage : ContentPage
             String uic = String.Empty;
 
                 String fromStationCode = String.Empty;
-                // This repeats the name extraction above with the same result; fromStationName ends up as
-                // the station name used in the query.
+                // This repeats the name extraction above with the same result; fromStationName ends
+                // up as the station name used in the query.
                 if (String.IsNullOrEmpty(fromStn))
                 {
                     fromStationName = !String.IsNullOrEmpty(fromStationName) ? fromStationName : string.Empty;
