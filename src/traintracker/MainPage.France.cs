@@ -1,5 +1,4 @@
 using System.Globalization;
-using System.Net;
 using Newtonsoft.Json;
 
 namespace traintracker;
@@ -24,15 +23,7 @@ public partial class MainPage : ContentPage
         // A realtime stamp later than the base stamp is the delay; an on-time train has no remark.
         static string delayOf(DateTime? realtime, DateTime? planned) =>
             realtime > planned ? "+" + (int)(realtime.Value - planned.Value).TotalMinutes + " min, expected " + hhmm(realtime) : string.Empty;
-        async Task<T> getJson<T>(string url)
-        {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-            request.Method = "GET";
-            request.CookieContainer = _frenchcookies;
-            using HttpWebResponse resp = (HttpWebResponse)await request.GetResponseAsync();
-            using var reader = new StreamReader(resp.GetResponseStream());
-            return JsonConvert.DeserializeObject<T>(await reader.ReadToEndAsync());
-        }
+        async Task<T> getJson<T>(string url) => JsonConvert.DeserializeObject<T>(await getText(url, _frenchcookies));
 
         try
         {

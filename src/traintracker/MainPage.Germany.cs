@@ -1,5 +1,4 @@
 using System.Globalization;
-using System.Net;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -33,15 +32,6 @@ public partial class MainPage : ContentPage
                 if ((string)r["type"] is "status" or "warning") notes.Add((string)r["summary"] ?? (string)r["text"]);
             return string.Join("; ", notes.Where(n => !string.IsNullOrEmpty(n)));
         }
-        async Task<string> getText(string address)
-        {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(address);
-            request.Method = "GET";
-            request.CookieContainer = _germancookies;
-            using HttpWebResponse resp = (HttpWebResponse)await request.GetResponseAsync();
-            using var reader = new StreamReader(resp.GetResponseStream());
-            return await reader.ReadToEndAsync();
-        }
         // Newtonsoft's default date parsing would move the times to the device's zone. Absent and
         // JSON-null members both read as null through the (string) casts and SelectToken, which
         // also steps over a null "destination" or "origin".
@@ -53,14 +43,14 @@ public partial class MainPage : ContentPage
             // own hyphen; no hyphen at all throws and ends in the catch.
             string station = fromStn.Substring(0, fromStn.LastIndexOf("-")).Trim();
             // Addresses and points of interest have no boards (and no id), so only stops are asked.
-            bahnBase = JsonConvert.DeserializeObject<List<BahnStruct>>(await getText(url + "/locations?query=" + Uri.EscapeDataString(station) + "&results=1&addresses=false&poi=false")) ?? new List<BahnStruct>();
+            bahnBase = JsonConvert.DeserializeObject<List<BahnStruct>>(await getText(url + "/locations?query=" + Uri.EscapeDataString(station) + "&results=1&addresses=false&poi=false", _germancookies)) ?? new List<BahnStruct>();
             string stopId = bahnBase.FirstOrDefault()?.id;
             if (!string.IsNullOrEmpty(stopId))
             {
                 // v6 looks only 10 minutes ahead unless told; buses, trams and the underground also
                 // stop at the big stations but do not belong on a railway board.
                 string query = "?duration=120&results=25&bus=false&tram=false&subway=false&ferry=false&taxi=false";
-                var depBoard = JsonConvert.DeserializeObject<JObject>(await getText(url + "/stops/" + stopId + "/departures" + query), settings);
+                var depBoard = JsonConvert.DeserializeObject<JObject>(await getText(url + "/stops/" + stopId + "/departures" + query, _germancookies), settings);
                 foreach (var d in depBoard?["departures"] ?? new JArray())
                 {
                     depinfo.Add(new departures
@@ -75,7 +65,7 @@ public partial class MainPage : ContentPage
                     });
                 }
 
-                var arrBoard = JsonConvert.DeserializeObject<JObject>(await getText(url + "/stops/" + stopId + "/arrivals" + query), settings);
+                var arrBoard = JsonConvert.DeserializeObject<JObject>(await getText(url + "/stops/" + stopId + "/arrivals" + query, _germancookies), settings);
                 foreach (var a in arrBoard?["arrivals"] ?? new JArray())
                 {
                     // An arrival names where the train came from (provenance) but not where it goes.

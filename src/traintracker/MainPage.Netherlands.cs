@@ -1,5 +1,4 @@
 using System.Globalization;
-using System.Data;
 using Microsoft.Data.SqlClient;
 
 namespace traintracker;
@@ -25,11 +24,7 @@ public partial class MainPage : ContentPage
         // Same lookup as the UK board: its own connection, closed again whatever happens.
         string uicCode = string.Empty;
         sqlReader = null;
-        Conn = new SqlConnection();
-        if (Conn.State == ConnectionState.Closed)
-        {
-            setConnection();
-        }
+        setConnection();
         try
         {
             sqlCommand = new SqlCommand("select uic from stations where stationName=@stationName and uic is not null and uic <> ''", Conn);

@@ -726,6 +726,19 @@ public partial class MainPage : ContentPage
     }
 
     /// <summary>
+    /// The body of a GET request sent with the given service's cookies.
+    /// </summary>
+    private static async Task<string> getText(string address, CookieContainer cookies)
+    {
+        HttpWebRequest request = (HttpWebRequest)WebRequest.Create(address);
+        request.Method = "GET";
+        request.CookieContainer = cookies;
+        using HttpWebResponse resp = (HttpWebResponse)await request.GetResponseAsync();
+        using var reader = new StreamReader(resp.GetResponseStream());
+        return await reader.ReadToEndAsync();
+    }
+
+    /// <summary>
     /// A page reached while the Reload flag is set fetches its station's board again.
     /// </summary>
     private void ContentPage_NavigatedTo(object sender, NavigatedToEventArgs e)
